@@ -1,0 +1,108 @@
+// Stand-in for Unity's input device and IMGUI: the host feeds keys, the pointer, GUI button presses
+// and typed text; GUI.Button and GUI.TextArea answer from what was fed this frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+        Exclaim = 33, DoubleQuote = 34, Hash = 35, Dollar = 36, Percent = 37, Ampersand = 38, Quote = 39,
+        LeftParen = 40, RightParen = 41, Asterisk = 42, Plus = 43, Comma = 44, Minus = 45, Period = 46, Slash = 47,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        Colon = 58, Semicolon = 59, Less = 60, Equals = 61, Greater = 62, Question = 63, At = 64,
+        LeftBracket = 91, Backslash = 92, RightBracket = 93, Caret = 94, Underscore = 95, BackQuote = 96,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127,
+        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        KeypadPeriod = 266, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, F13, F14, F15,
+        Numlock = 300, CapsLock, ScrollLock, RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        RightCommand = 309, LeftCommand = 310, LeftWindows = 311, RightWindows = 312, AltGr = 313, Help = 315,
+        Print = 316, SysReq = 317, Break = 318, Menu = 319,
+        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> releaseAfterFrame = new HashSet<KeyCode>();
+        public static Vector3 mousePosition { get; set; }
+
+        public static bool GetKey(KeyCode k) => held.Contains(k);
+        public static bool GetKeyDown(KeyCode k) => down.Contains(k);
+        public static bool GetKeyUp(KeyCode k) => up.Contains(k);
+        public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
+        public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
+        public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
+        public static bool anyKeyDown => down.Count > 0;
+
+        /// <summary>Host: the key goes down now; with once, it comes up after this frame.</summary>
+        public static void Press(KeyCode k, bool once)
+        {
+            if (held.Add(k)) down.Add(k);
+            if (once) releaseAfterFrame.Add(k);
+        }
+        public static void Release(KeyCode k)
+        {
+            if (held.Remove(k)) up.Add(k);
+        }
+
+        internal static void EndFrame()
+        {
+            down.Clear();
+            up.Clear();
+            foreach (KeyCode k in releaseAfterFrame) Release(k);
+            releaseAfterFrame.Clear();
+        }
+
+        internal static void Clear() { held.Clear(); down.Clear(); up.Clear(); releaseAfterFrame.Clear(); }
+    }
+
+    public class GUIStyle
+    {
+        public int fontSize { get; set; }
+    }
+
+    public class GUISkin
+    {
+        readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
+        public GUIStyle GetStyle(string name) => styles.TryGetValue(name, out GUIStyle s) ? s : styles[name] = new GUIStyle();
+    }
+
+    public static class GUI
+    {
+        public static GUISkin skin { get; } = new GUISkin();
+        /// <summary>Host: the button label pressed and the text typed, for the next frame's OnGUI.</summary>
+        public static string PressedButton, TypedText;
+        /// <summary>Labels of the buttons drawn in the last frame.</summary>
+        public static readonly List<string> DrawnButtons = new List<string>();
+        public static bool PressUsed, TypeUsed;
+        static readonly List<string> drawing = new List<string>();
+
+        internal static void BeginFrame() { drawing.Clear(); PressUsed = TypeUsed = false; }
+        internal static void EndFrame()
+        {
+            DrawnButtons.Clear();
+            DrawnButtons.AddRange(drawing);
+        }
+
+        public static bool Button(Rect r, string text)
+        {
+            drawing.Add(text);
+            if (PressUsed || PressedButton != text) return false;
+            PressUsed = true;
+            return true;
+        }
+
+        public static string TextArea(Rect r, string text)
+        {
+            if (TypedText == null || TypeUsed) return text;
+            TypeUsed = true;
+            return TypedText;
+        }
+        public static string TextField(Rect r, string text) => TextArea(r, text);
+    }
+}

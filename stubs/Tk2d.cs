@@ -1,0 +1,127 @@
+// Stand-in for the 2D Toolkit sprite plug-in: sprite collections keep their sprite names in a list
+// (a sprite's id is its index), sprites and batchers hold their values only; nothing is drawn.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public class tk2dSpriteDefinition
+{
+    public string name;
+}
+
+public class tk2dSpriteCollectionData : Object
+{
+    readonly List<tk2dSpriteDefinition> defs = new List<tk2dSpriteDefinition>();
+    /// <summary>A collection read from a data file has fixed ids; an open one adds a name on first use.</summary>
+    public bool fixedIds;
+
+    public tk2dSpriteCollectionData(string name) { this.name = name; }
+
+    /// <summary>A collection with fixed ids, one sprite name a line, in id order.</summary>
+    public static tk2dSpriteCollectionData FromFile(string name, string path) =>
+        FromNames(name, File.ReadAllLines(path).Select(l => l.Trim()));
+
+    public static tk2dSpriteCollectionData FromNames(string name, IEnumerable<string> names)
+    {
+        var c = new tk2dSpriteCollectionData(name) { fixedIds = true };
+        c.defs.AddRange(names.Select(n => new tk2dSpriteDefinition { name = n }));
+        return c;
+    }
+
+    public tk2dSpriteDefinition[] spriteDefinitions => defs.ToArray();
+    public int Count => defs.Count;
+
+    public int GetSpriteIdByName(string name)
+    {
+        int i = defs.FindIndex(d => d.name == name);
+        if (i >= 0 || fixedIds) return i;
+        defs.Add(new tk2dSpriteDefinition { name = name });
+        return defs.Count - 1;
+    }
+
+    public tk2dSpriteDefinition Definition(int id) => id >= 0 && id < defs.Count ? defs[id] : null;
+}
+
+public class tk2dBaseSprite : Behaviour
+{
+    tk2dSpriteCollectionData collection;
+    public tk2dSpriteCollectionData Collection
+    {
+        get => collection ?? (collection = new tk2dSpriteCollectionData(name));
+        set => collection = value;
+    }
+    public int spriteId { get; set; }
+    public Color color { get; set; } = Color.white;
+    public Vector3 scale { get; set; } = Vector3.one;
+
+    public tk2dSpriteDefinition CurrentSprite => Collection.Definition(spriteId);
+    public tk2dSpriteDefinition GetCurrentSpriteDef() => CurrentSprite;
+
+    public bool SetSprite(string name) => SetSprite(Collection, name);
+    public bool SetSprite(int id) { spriteId = id; return CurrentSprite != null; }
+    public bool SetSprite(tk2dSpriteCollectionData c, string name)
+    {
+        int id = c.GetSpriteIdByName(name);
+        if (id < 0) { Debug.LogError("SpriteId not found: " + name); return false; }
+        Collection = c;
+        spriteId = id;
+        return true;
+    }
+    public bool SetSprite(tk2dSpriteCollectionData c, int id) { Collection = c; spriteId = id; return CurrentSprite != null; }
+
+    public Bounds GetBounds() => new Bounds(Vector3.zero, Vector3.zero);
+}
+
+public class tk2dSprite : tk2dBaseSprite { }
+
+public class tk2dClippedSprite : tk2dBaseSprite
+{
+    public Rect ClipRect { get; set; } = new Rect(0, 0, 1, 1);
+}
+
+public class tk2dTiledSprite : tk2dBaseSprite
+{
+    public Vector2 dimensions { get; set; } = new Vector2(50, 50);
+}
+
+public class tk2dCamera : Behaviour
+{
+    public float ZoomFactor { get; set; } = 1;
+    public Camera ScreenCamera => GetComponent<Camera>() ?? gameObject.AddComponent<Camera>();
+}
+
+public class tk2dBatchedSprite
+{
+    public tk2dSpriteCollectionData spriteCollection;
+    public int spriteId;
+    public Matrix4x4 relativeMatrix;
+    public Vector3 baseScale = Vector3.one;
+    public Color color = Color.white;
+    public string name = string.Empty;
+    public Vector3 position
+    {
+        get => new Vector3(relativeMatrix.m03, relativeMatrix.m13, relativeMatrix.m23);
+        set => relativeMatrix.SetTRS(value, Quaternion.identity, Vector3.one);
+    }
+    public tk2dSpriteDefinition GetSpriteDefinition() => spriteCollection?.Definition(spriteId);
+}
+
+public class tk2dStaticSpriteBatcher : Behaviour
+{
+    public enum Flags { None = 0, GenerateCollider = 1, FlattenDepth = 2, SortToCamera = 4 }
+    public tk2dBatchedSprite[] batchedSprites;
+    public tk2dSpriteCollectionData spriteCollection;
+    Flags flags = Flags.GenerateCollider;
+
+    public void SetFlag(Flags flag, bool value) => flags = value ? flags | flag : flags & ~flag;
+    public bool CheckFlag(Flags flag) => (flags & flag) != 0;
+    public void Build() { }
+    public void UpdateMatrices() { }
+}
+
+namespace tk2dRuntime.TileMap
+{
+    /// <summary>The plug-in's tile-map namespace, which the scripts import; nothing in it is called.</summary>
+    public static class TileMapNamespace { }
+}
