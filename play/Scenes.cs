@@ -11,35 +11,26 @@ public static partial class Scenes
         switch (scene)
         {
             case "sceneinit": Init(); break;
+            case "scenestory": Story(); break;
+            case "scenestageselect": StageSelect(); break;
+            case "sceneplayfield": Playfield(); break;
+            case "sceneupgrades": Upgrades(); break;
+            case "scenevictory": Victory(); break;
+            case "scenedemoover": DemoOver(); break;
+            case "sceneleveledit": LevelEdit(); break;
         }
     }
 
     /// <summary>A file that ships with the game, beside the program.</summary>
     public static string DataFile(string relative) => Path.Combine(AppContext.BaseDirectory, relative);
 
+    /// <summary>The layer-1 tile collection, shared by the playfield and the editor: its ids are fixed by
+    /// the data file, since stage files hold them as numbers.</summary>
+    public static tk2dSpriteCollectionData Tiles1() => tk2dSpriteCollectionData.FromFile("tiles1", DataFile("levels/layer1tiles.txt"));
+
     /// <summary>Places ScriptTitleClickable buttons named after their ids under a folder.</summary>
     static void Buttons(string folder, params string[] ids)
     {
         foreach (string id in ids) Engine.Place<ScriptTitleClickable>(folder + "/" + id, b => b.id = id);
-    }
-
-    /// <summary>sceneinit: save slots, title menu and options; /Main and /cursor are kept across scenes.</summary>
-    static void Init()
-    {
-        // ScriptTitleAni's Start hides the options before ScriptInit's hides the title, so the option
-        // buttons start when the options first show, with the slot's settings loaded.
-        Engine.Place<ScriptTitleAni>("/titleholder", t => t.sctitle = new tk2dSpriteCollectionData("sctitle"));
-        Buttons("/titleholder/layertitle", "titlenewgame", "titlestageselect", "titleleveleditor", "titleoptions", "titleexitgame", "titleupgrades");
-        Engine.Place<ScriptInit>("/Main");
-        for (int i = 1; i <= 3; i++)
-        {
-            int id = i;
-            Engine.Place<ScriptDataSelect>("/dataselect/dataholder" + id, d => d.id = id);
-            Buttons("/dataselect/dataholder" + id, "loadtrash" + id);
-        }
-        Buttons("/dataselect/promptholder", "cleardatayes", "cleardatano");
-        Buttons("/options", "optionfirebutton", "optionspecialbutton", "optionflipperbutton", "optionchangebutton", "optionupbutton", "optionleftbutton",
-            "optiondownbutton", "optionrightbutton", "optionendbutton", "optionpausebutton", "optionmutebutton", "optionsfxup", "optionsfxdown",
-            "optionmusicup", "optionmusicdown", "optionpopuptips", "optioncredits", "optionclosebutton");
     }
 }

@@ -18,14 +18,17 @@ public class tk2dSpriteCollectionData : Object
 
     public tk2dSpriteCollectionData(string name) { this.name = name; }
 
-    /// <summary>A collection with fixed ids, one sprite name a line, in id order.</summary>
-    public static tk2dSpriteCollectionData FromFile(string name, string path) =>
-        FromNames(name, File.ReadAllLines(path).Select(l => l.Trim()));
-
-    public static tk2dSpriteCollectionData FromNames(string name, IEnumerable<string> names)
+    /// <summary>A collection with fixed ids from a data file: "id name" a line; ids not listed hold
+    /// unnamed sprites.</summary>
+    public static tk2dSpriteCollectionData FromFile(string name, string path)
     {
         var c = new tk2dSpriteCollectionData(name) { fixedIds = true };
-        c.defs.AddRange(names.Select(n => new tk2dSpriteDefinition { name = n }));
+        foreach (string[] p in File.ReadAllLines(path).Select(l => l.Trim().Split(' ')).Where(p => p.Length == 2))
+        {
+            int id = int.Parse(p[0]);
+            while (c.defs.Count <= id) c.defs.Add(new tk2dSpriteDefinition { name = string.Empty });
+            c.defs[id].name = p[1];
+        }
         return c;
     }
 
