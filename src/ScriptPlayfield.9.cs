@@ -223,6 +223,20 @@ public partial class ScriptPlayfield : MonoBehaviour {
 	
 
 		public void particletopoint(Vector2 point, Color pcolor, int timer, int bindto = -1){
+		// The pool is used round-robin; fxanimate counts activetime down and then stops the
+		// emission, and a "dustburst" on the bound collider cuts it short.
+		currentparticle++;
+		if(currentparticle > maxparticle){
+			currentparticle = 0;
+		}
+		particleclass p = particlepool[currentparticle];
+		p.obj.SetActive(true);
+		// Flipped stamps keep a negative x in basepos, so it is mirrored back as in fxtopoint.
+		p.obj.transform.position = new Vector3(Mathf.Abs(point.x),point.y,p.obj.transform.position.z);
+		p.obj.GetComponent<ParticleSystem>().startColor = pcolor;
+		p.obj.GetComponent<ParticleSystem>().enableEmission = true;
+		p.activetime = timer;
+		p.bindid = bindto;
 		}
 	
 

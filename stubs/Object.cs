@@ -1,5 +1,5 @@
 // Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, Transform,
-// Behaviour, MonoBehaviour): a tree of named objects with components, found by path, destroyed at
+// Behaviour, MonoBehaviour, RequireComponent): a tree of named objects with components, found by path, destroyed at
 // the end of the frame, copied by Instantiate. The frame loop that drives them is in Engine.cs.
 using System;
 using System.Collections;
@@ -115,6 +115,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (!components.Any(c => !c.destroyed && r.m_Type0.IsInstanceOfType(c))) AddComponent(r.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);
@@ -252,6 +254,14 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
         public static void print(object message) => Debug.Log(message);
+    }
+
+    /// <summary>A component type that AddComponent adds first when the object lacks it.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public readonly Type m_Type0;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 
     public sealed class Coroutine

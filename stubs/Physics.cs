@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics: rigidbodies move by their velocity each fixed step, colliders
 // hold their shapes (boxes, circles, edges; polygons by their bounds). Physics2D.Step finds the
-// contacts and sends their messages.
+// contacts, bounces a dynamic body off a solid collider it runs into, and sends the messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -94,8 +94,9 @@ namespace UnityEngine
         internal static void Reset() { ignored.Clear(); touching.Clear(); }
 
         /// <summary>One fixed step: bodies move by their velocity (drag slows them), then pairs of
-        /// enabled colliders that came to overlap, stay or part get their messages. There is no
-        /// response: the game's own handlers set the velocities.</summary>
+        /// enabled colliders that came to overlap, stay or part get their messages. Where neither
+        /// is a trigger, a dynamic body is pushed back out and bounces (its velocity reflected, as a
+        /// fully bouncy material does) before the messages, so handlers see the new velocity.</summary>
         internal static void Step()
         {
             var all = Engine.AllObjects().Where(g => g.activeInHierarchy).ToList();
@@ -121,6 +122,11 @@ namespace UnityEngine
                     if (shapes[a].Overlaps(shapes[b])) now.Add((a, b));
                 }
             }
+            foreach (var pair in now.Where(p => !p.Item1.isTrigger && !p.Item2.isTrigger))
+            {
+                Bounce(pair.Item1, shapes[pair.Item1], shapes[pair.Item2], dt);
+                Bounce(pair.Item2, shapes[pair.Item2], shapes[pair.Item1], dt);
+            }
             foreach (var pair in now)
             {
                 bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
@@ -132,6 +138,18 @@ namespace UnityEngine
                 if (pair.Item1 && pair.Item2)
                     Notify(pair, pair.Item1.isTrigger || pair.Item2.isTrigger ? "OnTriggerExit2D" : "OnCollisionExit2D", pair.Item1.isTrigger || pair.Item2.isTrigger);
             touching = now;
+        }
+
+        static void Bounce(Collider2D self, Shape2D own, Shape2D other, float dt)
+        {
+            Rigidbody2D rb = self.attachedRigidbody;
+            if (rb == null || rb.isKinematic) return;
+            float r = own.radius >= 0 ? own.radius : Math.Max(own.half.x, own.half.y);
+            Vector2 q = other.Surface(own.center, own.center - rb.velocity * dt, out Vector2 n);
+            float along = rb.velocity.x * n.x + rb.velocity.y * n.y;
+            if (along < 0) rb.velocity = rb.velocity - n * (2 * along);
+            float depth = r - ((own.center.x - q.x) * n.x + (own.center.y - q.y) * n.y);
+            if (depth > 0) rb.position = rb.position + n * depth;
         }
 
         static void Notify((Collider2D, Collider2D) pair, string message, bool trigger)
@@ -170,6 +188,36 @@ namespace UnityEngine
             if (radius >= 0) return o.BoxDistance(center) <= radius;
             if (o.radius >= 0) return BoxDistance(o.center) <= o.radius;
             return Math.Abs(center.x - o.center.x) <= half.x + o.half.x && Math.Abs(center.y - o.center.y) <= half.y + o.half.y;
+        }
+
+        /// <summary>The point of this shape's outline nearest to p, and the outward normal there, on
+        /// the side of prev (where p was a step before).</summary>
+        public Vector2 Surface(Vector2 p, Vector2 prev, out Vector2 normal)
+        {
+            if (segments != null)
+            {
+                var s = segments.OrderBy(g => SegmentDistance(p, g.Item1, g.Item2)).First();
+                Vector2 d = s.Item2 - s.Item1, q = s.Item1 + d * (d.sqrMagnitude == 0 ? 0 : Math.Max(0, Math.Min(1, ((p.x - s.Item1.x) * d.x + (p.y - s.Item1.y) * d.y) / d.sqrMagnitude)));
+                normal = new Vector2(-d.y, d.x).normalized;
+                if ((prev.x - q.x) * normal.x + (prev.y - q.y) * normal.y < 0) normal = -normal;
+                return q;
+            }
+            if (radius >= 0)
+            {
+                normal = (p - center).sqrMagnitude > 0 ? (p - center).normalized : (prev - center).normalized;
+                return center + normal * radius;
+            }
+            Vector2 from = BoxDistance(prev) > 0 ? prev : p;
+            var c = new Vector2(Math.Max(center.x - half.x, Math.Min(center.x + half.x, from.x)), Math.Max(center.y - half.y, Math.Min(center.y + half.y, from.y)));
+            if ((from - c).sqrMagnitude > 0)
+            {
+                normal = (from - c).normalized;
+                return c;
+            }
+            float sx = p.x < center.x ? -1 : 1, sy = p.y < center.y ? -1 : 1;
+            bool side = half.x - Math.Abs(p.x - center.x) < half.y - Math.Abs(p.y - center.y);
+            normal = side ? new Vector2(sx, 0) : new Vector2(0, sy);
+            return side ? new Vector2(center.x + sx * half.x, p.y) : new Vector2(p.x, center.y + sy * half.y);
         }
 
         float BoxDistance(Vector2 p)

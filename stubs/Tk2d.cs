@@ -1,5 +1,6 @@
 // Stand-in for the 2D Toolkit sprite plug-in: sprite collections keep their sprite names in a list
-// (a sprite's id is its index), sprites and batchers hold their values only; nothing is drawn.
+// (a sprite's id is its index), sprites and batchers hold their values only (each comes with the
+// MeshRenderer it requires); nothing is drawn.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -46,6 +47,7 @@ public class tk2dSpriteCollectionData : Object
     public tk2dSpriteDefinition Definition(int id) => id >= 0 && id < defs.Count ? defs[id] : null;
 }
 
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : Behaviour
 {
     tk2dSpriteCollectionData collection;
@@ -110,6 +112,7 @@ public class tk2dBatchedSprite
     public tk2dSpriteDefinition GetSpriteDefinition() => spriteCollection?.Definition(spriteId);
 }
 
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dStaticSpriteBatcher : Behaviour
 {
     public enum Flags { None = 0, GenerateCollider = 1, FlattenDepth = 2, SortToCamera = 4 }
