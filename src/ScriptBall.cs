@@ -749,6 +749,7 @@ public class ScriptBall : MonoBehaviour {
 		if (float.IsNaN (changey)) {
 			changey = 0;
 		}
+		rb.velocity = new Vector2 (changex, changey);									// Hand the slowed rebound to the ball
 
 		// Every solid contact by the main ball costs rebounddrag energy. The shadowball never
 		// drains energy.
@@ -892,6 +893,7 @@ public class ScriptBall : MonoBehaviour {
 					if (changey != 0){												// Not dividing by zero
 						changey *= rb.velocity.y / Mathf.Abs(rb.velocity.y);		// Advance to original Y direction
 					}
+					rb.velocity = new Vector2 (changex, changey);					// Plow on at the slowed speed
 
 					if (!shadow) {													// The ball is local
 						// Plowing costs the main ball half of plowdrag in energy.

@@ -55,6 +55,7 @@ public class ScriptPause : MonoBehaviour {
 
 				recheetah=false;
 				rerhino=false;
+				reaim=false;
 				
 				// The particle emission state is saved so resume restores it rather than forcing
 				// it on.

@@ -837,6 +837,7 @@ public partial class ScriptPlayfield : MonoBehaviour
 				
 				tloc = initialblock;
 				tloc = new Vector2(tloc.x+8,tloc.y+4);
+				tv2 = findtileat(tloc);
 				if (batchers[Mathf.RoundToInt(tv2.x)].batchedSprites[Mathf.RoundToInt(tv2.y)].spriteId != 306)
 				{
 					scancomplete = false;
