@@ -183,11 +183,15 @@ namespace UnityEngine
         Vector3 local;
 
         public Vector3 localPosition { get => local; set => local = value; }
+        /// <summary>World position: the parent's, plus the local offset scaled by the parent's scale
+        /// (a parent mirrored in x mirrors its children); rotation is left out.</summary>
         public Vector3 position
         {
-            get => parentRef == null ? local : parentRef.position + local;
-            set => local = parentRef == null ? value : value - parentRef.position;
+            get => parentRef == null ? local : parentRef.position + Scale(local, parentRef.lossyScale, false);
+            set => local = parentRef == null ? value : Scale(value - parentRef.position, parentRef.lossyScale, true);
         }
+        static Vector3 Scale(Vector3 v, Vector3 s, bool undo) =>
+            undo ? new Vector3(s.x == 0 ? v.x : v.x / s.x, s.y == 0 ? v.y : v.y / s.y, s.z == 0 ? v.z : v.z / s.z) : new Vector3(v.x * s.x, v.y * s.y, v.z * s.z);
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
