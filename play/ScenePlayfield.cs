@@ -40,6 +40,9 @@ public static partial class Scenes
         Engine.Place<ScriptBoss>("/ScriptHolder");
         Ball("/ball", false);
         Ball("/shadowball", true);
+        // The pause panel's buttons start before ScriptPause's Start hides the panel, while they can
+        // still find the playfield.
+        Buttons("/options", "playmodeunpause", "exittotitle", "optioncreditsplay", "optiondataselect");
         Engine.Place<ScriptPause>("/Pause", p =>
         {
             p.ball = GameObject.Find("/ball");
@@ -103,7 +106,6 @@ public static partial class Scenes
         Buttons("/hudholder/buyballholder", "buyball");
         Buttons("/hudholder/topbar", "leftballselect", "rightballselect");
         Buttons("/hudholder/returntoeditorholder", "returntoeditor");
-        Buttons("/options", "playmodeunpause", "exittotitle", "optioncreditsplay", "optiondataselect");
     }
 
     static void Ball(string path, bool shadow)
