@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection.Emit;
 using UnityEngine;
 
 public static class Host
@@ -14,10 +15,20 @@ public static class Host
         Engine.Reset();
         PlayerPrefs.Reload();
         foreach (Type t in typeof(ScriptInit).Assembly.GetTypes())
-            t.TypeInitializer?.Invoke(null, null);
+            if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
         Engine.ScenePlacer = Scenes.Place;
         if (editor) Engine.Place<ScriptMain>("/ScriptMain");
         else Engine.LoadNow(Engine.SceneNames[0]);
+    }
+
+    /// <summary>Runs a class constructor again (reflection's Invoke skips one that has already run).</summary>
+    static void Rerun(System.Reflection.ConstructorInfo cctor)
+    {
+        DynamicMethod m = new DynamicMethod("rerun", null, Type.EmptyTypes, cctor.Module, true);
+        ILGenerator il = m.GetILGenerator();
+        il.Emit(OpCodes.Call, cctor);
+        il.Emit(OpCodes.Ret);
+        m.Invoke(null, null);
     }
 
     public static void Frames(int n)

@@ -32,13 +32,12 @@ public class ScriptDataSelect : MonoBehaviour
 						empty.SetActive(false);
 	 					txtkills.GetComponent<TextMesh>().text = PlayerPrefs.GetInt("s"+id+"totalkills") + "";
 	 					txtunlocked.GetComponent<TextMesh>().text = PlayerPrefs.GetInt("s"+id+"unlocked") + "";
-						// Play time is stored as milliseconds in an int. Hours do not roll into
-						// days, so 90,000,000 ms shows as "1:00" (one day dropped).
+						// Play time is stored as milliseconds in an int.
 						System.TimeSpan t = System.TimeSpan.FromMilliseconds(PlayerPrefs.GetInt("s"+id+"totaltime"));
-						string timetext = t.Hours + ":" + t.Minutes;
+						string timetext = (int)t.TotalHours + ":" + t.Minutes;
 						// Pads minutes to two digits, so 1 h 5 min shows "1:05" rather than "1:5".
 						if(t.Minutes < 10)
-						timetext = t.Hours + ":0" + t.Minutes;
+						timetext = (int)t.TotalHours + ":0" + t.Minutes;
 
 						txttime.GetComponent<TextMesh>().text = timetext;
 				}
