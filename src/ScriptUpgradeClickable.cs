@@ -51,7 +51,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 		buttonholder = GameObject.Find("/buttonholder");
 		upgradescript = GameObject.Find("/ScriptHolder").GetComponent<ScriptUpgradescreen>();
 		
-		miniprompt = GameObject.Find("/tk2dCamera/promptholder/promptmini");
+		miniprompt = GameObject.Find("/tk2dCamera/promptholder").transform.Find("promptmini").gameObject;
 		// The hint panel starts hidden and is shown only while an attribute is hovered.
 		miniprompt.SetActive(false);
 	}

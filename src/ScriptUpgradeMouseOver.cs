@@ -17,7 +17,7 @@ public class ScriptUpgradeMouseOver : MonoBehaviour {
 			initscript = null;
 		}
 		
-		miniprompt = GameObject.Find("/tk2dCamera/promptholder/promptmini");
+		miniprompt = GameObject.Find("/tk2dCamera/promptholder").transform.Find("promptmini").gameObject;
 		miniprompt.SetActive(false);
 	}
 	void Update () {
