@@ -82,12 +82,8 @@ public class PlayfieldRuleTests
     [InlineData(2600, 1600, false)]
     public void StageThreeNeedsEveryDropTargetDownAndKeepsItsRecord(int x, int y, bool allDown)
     {
-        Game.Start("wait 5\nclick /dataselect/dataholder1\nwait 2");
-        UnityEngine.Random.InitState(2);
-        ScriptInit.scoredata[2].locked = false;
-        Game.Run("click /titleholder/layertitle/titlestageselect\nwait 2\nclick /stageblock (2)/playbutton");
-        Pf.demostage3 = new TextAsset(Field(Start, "4x6_droptarget1,2008,1260,building2x601", "4x6_droptarget1," + x + "," + y + ",building2x601", Diner));
-        Game.Run("wait 80\n" + Shoot + "wait 20\nkey /");
+        Numbered(3, Field(Start, "4x6_droptarget1,2008,1260,building2x601", "4x6_droptarget1," + x + "," + y + ",building2x601", Diner));
+        Game.Run(Shoot + "wait 20\nkey /");
         Pf.remainingshots = 0;
         Game.Run("wait 400");
         Assert.Equal(allDown ? 2 : 1, Get<int>(Pf, "droptargetsdropped"));
@@ -103,10 +99,7 @@ public class PlayfieldRuleTests
     [Fact]
     public void AMedalOnAStageUnlocksTheNextAndContinueGoesToTheShop()
     {
-        Game.Start("wait 5\nclick /dataselect/dataholder1\nwait 2\nclick /titleholder/layertitle/titlestageselect\nwait 2");
-        Game.Run("click /stageblock (0)/playbutton");
-        Pf.demostage1 = new TextAsset(Field(Start, Church));
-        Game.Run("wait 80");
+        Numbered(1, Field(Start, Church));
         Pf.destroyedobjects = 1;
         Game.Run("wait 2");
         Assert.Equal("medal_platinum100", Medal);

@@ -51,6 +51,17 @@ public static class Stages
         Game.Run("click /ssloadfromtxt\nbutton " + file + "\nwait " + wait);
     }
 
+    /// <summary>Slot 1, the stage select's card for a numbered stage, whose stage file is this level.</summary>
+    public static void Numbered(int stage, string level, int wait = 80)
+    {
+        Game.Start("wait 5\nclick /dataselect/dataholder1\nwait 2");
+        UnityEngine.Random.InitState(2);
+        ScriptInit.scoredata[stage - 1].locked = false;
+        Game.Run("click /titleholder/layertitle/titlestageselect\nwait 2\nclick /stageblock (" + (stage - 1) + ")/playbutton");
+        typeof(ScriptPlayfield).GetField("demostage" + stage).SetValue(Pf, new TextAsset(level));
+        Game.Run("wait " + wait);
+    }
+
     public static ScriptPlayfield Pf => Game.Obj("/ScriptHolder").GetComponent<ScriptPlayfield>();
     public static Rigidbody2D Ball => Game.Obj("/ball").GetComponent<Rigidbody2D>();
     public static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
@@ -208,17 +219,21 @@ public class PlayfieldTests
     }
 
     [Fact]
-    public void KillingTheBossPaysAndEndsTheStage()
+    public void BeatingStage18sBossPaysUnlocksTheRhinoAndEndsTheStage()
     {
-        Stage(Field("1", 3384, 1400, 100, "8x8_starttile,3007,1700,fatbuilding4x401", Church), file: "sea-serpent-boss.txt", wait: 160);
+        Numbered(18, Field("1", 3384, 1400, 100, "8x8_starttile,3007,1700,fatbuilding4x401", Church), 160);
+        Assert.Equal("- victory conditions -\ndefeat the boss!\nshots available:\ndestroy the ziggurat", Game.Text("/hudholder/victoryconditionholder/maintxt"));
         Game.Obj("/ScriptHolder").GetComponent<ScriptBoss>().hp = 1;
         Pf.aztectemple = true; // as when the ziggurat falls
         Game.Run(Shoot + "wait 20");
         Assert.Equal(2, Pf.bossstate);
         Game.Run("wait 200");
         Assert.Equal(0, Pf.remainingshots);
-        Assert.Equal(800, Pf.dollars);
+        Assert.Equal(500 + 3 * 3333, Pf.dollars);
         Game.Run("wait 200");
+        Assert.True(ScriptInit.rhinounlocked);
+        Assert.StartsWith("Congrats! You just unlocked the Rhinoball!", Game.Text("/tk2dCamera/promptholder/promptunlock/txt"));
+        Game.Run("click /tk2dCamera/promptholder/promptunlock/prompt\nwait 1");
         Assert.True(Active("/tk2dCamera/summaryholder"));
         Assert.Equal("medal_bronze", Game.Obj("/tk2dCamera/summaryholder/summarymedal").GetComponent<tk2dSprite>().CurrentSprite.name);
     }
