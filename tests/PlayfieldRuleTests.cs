@@ -48,6 +48,15 @@ public class PlayfieldRuleTests
     }
 
     [Fact]
+    public void WaterSlowsTheBall()
+    {
+        Stage(Field("3", 2008, 1000, 40, Start, Church, Diner)); // ground 3: water
+        Game.Run(Shoot + "wait 20");
+        Assert.True(Get<bool>(Pf, "watermode"));
+        Assert.True(Pf.maxspeed < 600); // the cheetah's top speed on land
+    }
+
+    [Fact]
     public void PauseResumesAnAimOnlyIfOneWasHeld()
     {
         Stage(Field(Start, Church, Diner));
