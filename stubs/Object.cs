@@ -1,6 +1,7 @@
 // Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, Transform,
-// Behaviour, MonoBehaviour, RequireComponent): a tree of named objects with components, found by path, destroyed at
-// the end of the frame, copied by Instantiate. The frame loop that drives them is in Engine.cs.
+// Behaviour, MonoBehaviour, RequireComponent): a tree of named objects with components, found by
+// path, destroyed at the end of the frame, copied by Instantiate. The frame loop that drives them is
+// in Engine.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
