@@ -1855,7 +1855,7 @@ public class ScriptLevelEdit : MonoBehaviour
 			if (guiactive == string.Empty) {
 				GameObject.Find("/cursor").GetComponent<MeshRenderer>().enabled = true;
 				Cursor.visible = false;
-				initscript.reset();
+				initscript?.reset();
                 UnityEngine.Screen.SetResolution(ScriptInit.xres,ScriptInit.yres,Screen.fullScreen);
                 Application.LoadLevel(0);
 			} else {
@@ -2347,6 +2347,7 @@ public class ScriptLevelEdit : MonoBehaviour
             undolist[undoloc].bg = bg;
         } else if (bg == "0" || bg == string.Empty) {
             undolist[undoloc].bgchange = false;
+            undolist[undoloc].bg = bg;
             undolist[undoloc].adddel = adddel;
             undolist[undoloc].layer = layer;
             undolist[undoloc].loc = loc;

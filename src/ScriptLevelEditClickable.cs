@@ -18,7 +18,7 @@ public class ScriptLevelEditClickable : MonoBehaviour
 	private ScriptLevelEdit script;
 
 	/// <summary>
-	/// Stays null when /Main is absent. Only the uigame branch checks for that.
+	/// Stays null when /Main is absent. The uigame and uiquit branches check for that.
 	/// </summary>
 	private ScriptInit initscript;
 
@@ -4388,8 +4388,8 @@ public class ScriptLevelEditClickable : MonoBehaviour
 				Cursor.visible = false;
 				Screen.SetResolution(ScriptInit.xres, ScriptInit.yres, Screen.fullScreen);
 				ScriptLevelEdit.smallname = string.Empty;
-				this.initscript.playsound("menuselect", false, false);
-				this.initscript.reset();
+				this.initscript?.playsound("menuselect", false, false);
+				this.initscript?.reset();
 				Application.LoadLevel("sceneinit");
 				break;
 			}

@@ -64,15 +64,15 @@ public class ScriptLevelEditItem : MonoBehaviour {
             // least five characters for the Substring calls.
             if (id.Substring(0, 2) == objinfo.id.Substring(0, 2) && id.Substring(2,3) == "new" && objinfo.id.Substring(2, 3) == "old" && !script.ignore) {
                 // Records the removed tile before destroying it, so undo can add it back.
-                script.undolevel(false, "0", "add", objinfo.layer, obj.transform.position, obj.GetComponent<tk2dSprite>().CurrentSprite.name, objinfo.colliderid, obj.transform.localScale.x);
+                script.undolevel(false, "0", "add", objinfo.layer, obj.transform.parent.transform.position, obj.transform.parent.GetComponent<tk2dSprite>().CurrentSprite.name, objinfo.colliderid, obj.transform.parent.localScale.x);
                 Destroy(obj.transform.parent.gameObject);
                 Debug.Log("old item removed");
             }
         }else if(truemain && objinfo!= null && script.erasermode && script.holdingb0){
-            script.undolevel(false, "0", "add", objinfo.layer, obj.transform.parent.transform.position, obj.transform.parent.GetComponent<tk2dSprite>().CurrentSprite.name, objinfo.colliderid, obj.transform.localScale.x);
+            script.undolevel(false, "0", "add", objinfo.layer, obj.transform.parent.transform.position, obj.transform.parent.GetComponent<tk2dSprite>().CurrentSprite.name, objinfo.colliderid, obj.transform.parent.localScale.x);
             Destroy(obj.transform.parent.gameObject);
         } else if (truemain && killcounter>0 && objinfo != null && id.Substring(0, 2) == objinfo.id.Substring(0, 2)) {
-            script.undolevel(false, "0", "add", objinfo.layer, obj.transform.parent.transform.position, obj.transform.parent.GetComponent<tk2dSprite>().CurrentSprite.name, objinfo.colliderid, obj.transform.localScale.x);
+            script.undolevel(false, "0", "add", objinfo.layer, obj.transform.parent.transform.position, obj.transform.parent.GetComponent<tk2dSprite>().CurrentSprite.name, objinfo.colliderid, obj.transform.parent.localScale.x);
             Destroy(obj.transform.parent.gameObject);
         } else if (truemain && objinfo != null && script.layer!=1){
             // Off layer 1, overlapped items are tinted red while keeping their alpha; Exit2D
