@@ -4,8 +4,8 @@ public static partial class Scenes
 {
     // The palette, as the scene holds it: layer-0 and layer-3 entries, layer-1 pages and the 21 layer-2
     // categories (l2roads .. l2sydney), each entry's id without its "l<layer>" prefix.
-    static readonly string L0 = "grass asphalt lightwater darkwater sand darkasphalt";
-    static readonly string[] L1 = {
+    static readonly string EditL0 = "grass asphalt lightwater darkwater sand darkasphalt";
+    static readonly string[] EditL1 = {
         "emptyparking2x2 emptyparking3x3 emptyparking4x4 landingpad2x2 smallrunwayturn12x2 smallrunwayturn22x2 smallrunwayturn32x2 smallrunwaymiddle2x2 smallrunwaycenter2x2 smallrunwaystart2x2 smallrunwayend2x2 grass asphalt darkasphalt lightwater darkwater sand border borderh borderv border2 border2h border2v road roadturn roadturn2 roadturn2-2 bigroad1x2 bigroad2x1 asphaltsandedge1 asphaltsandedge2 asphaltsandedge3 asphaltsandedge4 asphaltsandedge5 grasssandedge1 grasssandedge2",
         "grasssandedge3 grasssandedge4 grasssandedge5 darkwatersandedge1 darkwatersandedge2 darkwatersandedge3 darkwatersandedge4 darkwatersandedge5 watersandedge1 watersandedge2 watersandedge3 watersandedge4 watersandedge5 grassdarkwateredge1 grassdarkwateredge2 grassdarkwateredge3 grassdarkwateredge4 grassdarkwateredge5 waterdarkwateredge1 waterdarkwateredge2 waterdarkwateredge3 waterdarkwateredge4 waterdarkwateredge5 asphaltdarkwateredge1 asphaltdarkwateredge2 asphaltdarkwateredge3 asphaltdarkwateredge4 asphaltdarkwateredge5 asphaltdarkwateredge8 sanddarkwateredge1 sanddarkwateredge2 sanddarkwateredge3 sanddarkwateredge4 sanddarkwateredge5 sandwateredge1 sandwateredge2",
         "sandwateredge3 sandwateredge4 sandwateredge5 grasswateredge1 grasswateredge2 grasswateredge3 grasswateredge4 grasswateredge5 darkwaterwateredge1 darkwaterwateredge2 darkwaterwateredge3 darkwaterwateredge4 darkwaterwateredge5 asphaltwateredge1 asphaltwateredge2 asphaltwateredge3 asphaltwateredge4 asphaltwateredge5 asphaltwateredge8 darkwatergrassedge1 darkwatergrassedge2 darkwatergrassedge3 darkwatergrassedge4 darkwatergrassedge5 watergrassedge1 watergrassedge2 watergrassedge3 watergrassedge4 watergrassedge5 asphaltgrassedge1 asphaltgrassedge2 asphaltgrassedge3 asphaltgrassedge4 asphaltgrassedge5 sandgrassedge1 sandgrassedge2",
@@ -13,7 +13,7 @@ public static partial class Scenes
         "bigrunwaymiddle4x4 bigrunwayend4x4 airportgrassstart2x2 airportgrassmiddle2x2 pad2x2 pavementcenter2x2 pavementcorner12x2 pavementcorner22x2 pavementcorner32x2 pavementside12x2 pavementside22x2 airportgrassend2x2 tarmac4x4 tarmac24x4 park34x4 park44x4 park54x4 park4x8 park12x2 dirtroad railroad railroadcross dirtroadcorner1 dirtroadcorner2 tilledsoil dirtroadcorner3 soil chikin pigs1 cow1 sheep1 highway1x4 highwaybridgestart2x6 highwaybridgeend2x6 highwayrampmiddle highwayrampstart6x5",
         "highwaybridgesuspended highwayrampend highwayintersect4x4 highwayturn 4to2one 4to2two bigasphalt biggrass bigsand bigwater bigdeepwater bigasphalt1 bigasphalt2 bigasphalt3 bigasphalt4 bigasphalt5 bigasphalt6 bigasphalt7 bigasphaltdeep bigasphaltgrass bigasphaltsand bigasphaltwater bigasphaltwater1 bigasphaltwater2 bigasphaltwater3 bigasphaltwater4 biggrasssand1 biggrasssand2 biggrasssand3 biggrasssand4 roadcurve2x2 roadcurve22x2 highwaytopcurve4x4 highwaytopcurve24x4",
     };
-    static readonly string[] L2 = {
+    static readonly string[] EditL2 = {
         "busstop1x1 smalllines11x1 smalllines21x1 smalllines31x1 smalllines41x1 smalllines51x1 smalllines61x1 parking2x2 parking3x3 parking12x4 parking4x4 parking1x4 roundabout24x4 overpass14x11 overpass24x12 roundabout18x8 freewayexit18x8 freewayexit28x8 freewayexit38x8 freewayexit48x8 freewayexit112x8 freewayexit212x8 freewayexit312x8 freewayexit412x8",
         "blockbuster4x4 7114x4 walmart12x12 museum12x16 castle12x12 stadium16x8 billboard2x2 billboard22x2 billboard32x2 church4x4 dennys4x4 hospital4x4 kfc4x4 mcdo4x4 pizzahut4x4 policestation4x4 shellstation4x4 tvstation4x4 underconstruction4x4 firedept4x8 cathedral8x10 newcommerce8x10 aztectemple8x8 school4x7 shelldepaneur2x4 shellgarage2x4 ngoffice2x4 garage4x4 stripclub14x4 bank14x4 stadiumpark16x8 newcommerce12x2 newcommerce22x2 newcommerce32x2 newcommerce42x2 newcommerce14x4 newcommerce24x4 newcommerce34x4 newcommerce44x4 newcommerce6x6 newcommerce8x8",
         "nuclearpower16x8 pipeline1x1 pipelinecorner1x1 pylon2x2 factory4x4 oiltank4x4 warehouse4x8 powerplant8x16 factory8x8 refinerie8x8 storage6x18 methanetank4x4 highvoltagelines2x4 warehouse2x4 gastank2x2 storage8x16 armystorage2x4 warehouse8x10 factory24x4 storage4x4 oilwell12x2 factory6x6 storage6x6 oldfactory4x8",
@@ -36,10 +36,10 @@ public static partial class Scenes
         "washingtonwashingtonmonument8x8 washingtonjeffmemorial8x8 washingtonww2memorial10x12 washingtonlincolnmemorial10x14 washingtonarchives12x15 washingtoncapitol18x40 washingtonpool1x2 washingtonwhitehousewing1x5 washingtonwhitehousebuildinga4x5 washingtonwhitehousebuildingb4x5 washingtonwhitehouse4x7 washingtoncapitolstairs6x18 washingtonarlingtonpiece4x4 washingtonjmemorialisland26x29",
         "sydneysydneytower4x7 sydneyharborbridgeroad6x40 sydneyharborbridgeroad26x40 sydneyharborbridge6x60 sydneyoperahouse8x17 sydneyoperahousebase8x17",
     };
-    static readonly string L3 = "borderwest bordereast border1_1 border1_11 border1_12 border1_6 border1_7 border1_5 border2_12 border2_10 border2_9 border2_9-2 border2_8";
+    static readonly string EditL3 = "borderwest bordereast border1_1 border1_11 border1_12 border1_6 border1_7 border1_5 border2_12 border2_10 border2_9 border2_9-2 border2_8";
 
     // The footprint colliders the stamps copy (stampcollider), by collider id.
-    static readonly string ColliderIds = "1x1 1x10 1x2 1x3 2x1 2x2 2x3 4x11 6x1 fatbuilding4x4 building10x10 building10x12 building10x14 " +
+    static readonly string EditColliders = "1x1 1x10 1x2 1x3 2x1 2x2 2x3 4x11 6x1 fatbuilding4x4 building10x10 building10x12 building10x14 " +
         "building11x20 building11x45 building12x12 building12x15 building12x16 building12x27 building12x4 building12x8 building14x15 " +
         "building16x12 building16x16 building16x8 building18x31 building18x40 building1x5 building20x28 building26x29 building28x28 " +
         "building2x12 building2x4 building2x6 building2x8 building31x49 building32x32 building3x3 building3x4 building4x1 building4x10 " +
@@ -64,7 +64,7 @@ public static partial class Scenes
         placer.gameObject.AddComponent<Rigidbody2D>();
         Engine.Place<ScriptColliderPass>("/leveleditl1placer/boxcollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         // A footprint of l x w tiles: a box inside its diamond, centred as getposz reckons it.
-        foreach (string id in ColliderIds.Split(' '))
+        foreach (string id in EditColliders.Split(' '))
         {
             string[] lw = id.Replace("fatbuilding", string.Empty).Replace("building", string.Empty).Split('x');
             float l = int.Parse(lw[0]), w = int.Parse(lw[1]);
@@ -75,30 +75,31 @@ public static partial class Scenes
         // Controls: the menu along the top and the tools down the right, outside the map area of the
         // screen (x < 1046, y < 629), as the editor tells them apart.
         string[] top = { "uinew", "uiload", "uisave", "uisaveas", "uigame", "uiquit", "uifaq", "uix0", "uix1", "uix2", "uix4", "minimapblue" };
-        for (int i = 0; i < top.Length; i++) Control("/uiholder", top[i], 40 + 80 * i, 680);
+        for (int i = 0; i < top.Length; i++) EditControl("/uiholder", top[i], 40 + 80 * i, 680);
         string[] right = { "l0", "l1", "l2", "l3", "groupleft", "groupright", "arrowselect", "arrowdelete", "arrowignore", "tileflip", "hidel2", "es", "em", "el" };
-        for (int i = 0; i < right.Length; i++) Control("/uiholder", right[i], 1100, 600 - 20 * i);
-        foreach (string id in new[] { "txtbuttonleft", "txtbuttonright", "txtbuttonok" }) Control("/uiholder/uidisclaimer", id, 1100, 660);
+        for (int i = 0; i < right.Length; i++) EditControl("/uiholder", right[i], 1100, 600 - 20 * i);
+        foreach (string id in new[] { "txtbuttonleft", "txtbuttonright", "txtbuttonok" }) EditControl("/uiholder/uidisclaimer", id, 1100, 660);
         string[] cats = { "roads", "commerce", "industrial", "towers", "services", "terrain", "farm", "houses", "vehicles", "airport", "military",
             "port/boats", "nature", "egypt", "london", "newyork", "paris", "bumpers", "railroad", "washington", "sydney" };
-        foreach (string c in cats) Control("/uiholder/l2subgroups", "l2" + c, 1100, 660);
+        foreach (string c in cats) EditControl("/uiholder/l2subgroups", "l2" + c, 1100, 660);
         // Palette entries sit 850 right of their group: the editor shows a group 250 right of the
-        // camera, so they come on screen at x 1100. A group the code asks for and that is not there is null.
-        Palette(0, L0);
-        for (int g = 0; g < L1.Length; g++) Palette(1, L1[g], g + 1);
-        for (int g = 0; g < L2.Length; g++) Palette(2, L2[g], g + 1);
-        Palette(3, L3);
+        // camera, so they come on screen at x 1100.
+        EditPalette(0, EditL0);
+        for (int g = 0; g < EditL1.Length; g++) EditPalette(1, EditL1[g], g + 1);
+        for (int g = 0; g < EditL2.Length; g++) EditPalette(2, EditL2[g], g + 1);
+        EditPalette(3, EditL3);
+        // The editor tells which groups a layer has by asking for them: one not there is null.
         for (int n = 0; n < 4; n++) Engine.Seal(GameObject.Find("/uiholder/uilayer" + n + "holder"));
     }
 
     /// <summary>A ScriptLevelEditClickable control named after its id (but for the "/" in l2port/boats).</summary>
-    static void Control(string folder, string id, float x, float y) =>
+    static void EditControl(string folder, string id, float x, float y) =>
         Engine.Place<ScriptLevelEditClickable>(folder + "/" + id.Replace("/boats", string.Empty), c => c.id = id).transform.localPosition = new Vector3(x, y, 0);
 
     /// <summary>A layer's palette entries: in group N, or with no group right under the layer's holder (layer 3).</summary>
-    static void Palette(int layer, string entries, int group = 1)
+    static void EditPalette(int layer, string entries, int group = 1)
     {
         string folder = "/uiholder/uilayer" + layer + "holder" + (layer == 3 ? string.Empty : "/group" + group);
-        foreach (string e in entries.Split(' ')) Control(folder, "l" + layer + e, 850, 0);
+        foreach (string e in entries.Split(' ')) EditControl(folder, "l" + layer + e, 850, 0);
     }
 }

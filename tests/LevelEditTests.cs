@@ -84,7 +84,7 @@ public class LevelEditTests
     public void ErasersClearTilesAndRightButtonDeletesTheItemUnderTheStamp()
     {
         Game.Start(Open + Grass + Drag + "click /uiholder/el\nwait 5\nmouse 320 300\nwait 2\nhold Mouse0\nwait 3\nrelease Mouse0\nwait 2", editor: true);
-        Assert.InRange(Tiles(3), 0, 4);
+        Assert.Equal(4, Tiles(3)); // of 12
         Game.Run("click /uiholder/l2\n" + Church + "mouse 400 300\n" + Stamp + "key Mouse1\nwait 3");
         Assert.Empty(Items(2));
     }
@@ -167,7 +167,7 @@ public class LevelEditTests
         SaveAs("plain.txt");
         Game.Run("click /uiholder/uigame");
         Assert.Equal("no border found", Game.Text("/uiholder/uisavedto"));
-        Game.Run("click /uiholder/l1\nclick /uiholder/uilayer1holder/group1/l1border2\nwait 5\n" + Drag + "click /uiholder/uigame\nwait 2");
+        Game.Run("click /uiholder/l1\nclick /uiholder/uilayer1holder/group1/l1border2\nwait 5\n" + Drag + "click /uiholder/uigame");
         Assert.Equal("sceneplayfield", Application.loadedLevelName);
         Assert.True(ScriptInit.returntoeditor && ScriptInit.stage == 0);
         Assert.Equal("plain.txt", ScriptInit.returnfile);
