@@ -3,15 +3,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    /// <summary>The collider ids the editor's palette gives stamps, and the flippers' own.</summary>
-    const string Colids = "1x1 1x10 1x2 1x3 2x1 2x2 2x3 4x11 6x1 fatbuilding4x4 building10x10 building10x12 building10x14 building11x20 "
-        + "building11x45 building12x12 building12x15 building12x16 building12x27 building12x4 building12x8 building14x15 building16x12 "
-        + "building16x16 building16x8 building18x31 building18x40 building1x5 building20x28 building26x29 building28x28 building2x12 "
-        + "building2x4 building2x6 building2x8 building31x49 building32x32 building3x3 building3x4 building4x1 building4x10 building4x16 "
-        + "building4x21 building4x24 building4x31 building4x4 building4x5 building4x7 building4x8 building5x5 building6x10 building6x15 "
-        + "building6x16 building6x17 building6x40 building6x6 building6x60 building6x7 building6x8 building6x9 building7x20 building7x8 "
-        + "building8x10 building8x12 building8x17 building8x52 building8x8 building9x11 flipperbottom1 flippertop1";
-
     /// <summary>sceneplayfield: a stage in play.</summary>
     static void Playfield()
     {
@@ -94,13 +85,16 @@ public static partial class Scenes
         Fluff("/bossthunder", "bossthunder").AddComponent<CircleCollider2D>().radius = 48;
 
         Engine.Place<ScriptBorder>("/borderedge");
-        foreach (string colid in Colids.Split(' '))
+        // The footprint colliders stamps copy, as the editor holds them (SceneLevelEdit), and the flippers'.
+        foreach (string id in EditColliders.Split(' '))
         {
-            // A footprint of W x H tiles covers (W + H) * 8 by (W + H) * 4 around the stamp's point.
-            string[] wh = colid.Replace("fatbuilding", "").Replace("building", "").Split('x');
-            float n = wh.Length == 2 ? int.Parse(wh[0]) + int.Parse(wh[1]) : 8;
-            GameObject.Find("/colliderpool/colliderbox" + colid).GetComponent<BoxCollider2D>().size = wh.Length == 2 ? new Vector2(n * 8, n * 4) : new Vector2(64, 16);
+            string[] lw = id.Replace("fatbuilding", string.Empty).Replace("building", string.Empty).Split('x');
+            float l = int.Parse(lw[0]), w = int.Parse(lw[1]);
+            GameObject box = GameObject.Find("/colliderpool/colliderbox" + id);
+            box.GetComponent<BoxCollider2D>().size = new Vector2((l + w) * 4 - 1, (l + w) * 2 - 1);
+            box.transform.position = new Vector3((w - l) * 4, (l + w - 2) * 2, 0);
         }
+        foreach (string id in new[] { "flipperbottom1", "flippertop1" }) GameObject.Find("/colliderpool/colliderbox" + id).GetComponent<BoxCollider2D>().size = new Vector2(64, 16);
 
         Buttons("/tk2dCamera/summaryholder", "summaryreplay", "summarycontinue");
         Buttons("/hudholder/buyballholder", "buyball");

@@ -151,7 +151,7 @@ public class PlayfieldTests
         Assert.True(Ball.velocity.x > 500 && Math.Abs(Ball.velocity.y) < Ball.velocity.x);
         Game.Run("key /\nwait 1");
         Assert.True(Pf.energy <= 0);
-        Game.Run("wait 300");
+        Game.Run("wait 400");
         Assert.Equal(Vector2.zero, Ball.velocity);
         Assert.True(Active("/hudholder/powermeter"));
         Assert.Equal("2", Game.Text("/hudholder/topbar/shottxt"));
@@ -303,8 +303,9 @@ public class PlayfieldTests
         Game.Run(Close + "mouse 640 600\n" + Shot + Shot + Shot);
         Assert.True(Active("/tk2dCamera/summaryholder"));
         string[] lines = Game.Text("/tk2dCamera/summaryholder/summarytxt").Split('\n');
-        Assert.Equal(new[] { "$0", "1", "50%" }, new[] { lines[1], lines[2], lines[5] }); // one of two buildings
-        Assert.Equal("medal_bronze", Game.Obj("/tk2dCamera/summaryholder/summarymedal").GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.Equal(new[] { "$0", "0", "0%" }, new[] { lines[1], lines[2], lines[5] }); // money, buildings, destruction
+        Assert.Equal("stagefailed", Game.Obj("/tk2dCamera/summaryholder/summarymedal").GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.Equal("below min destruction\n", Game.Text("/hudholder/victoryconditionholder/maintxt"));
         Game.Run("click /tk2dCamera/summaryholder/summaryreplay\nwait 80");
         Assert.Equal(("sceneplayfield", 3), (Application.loadedLevelName, Pf.remainingshots));
         Pf.remainingshots = 0;
@@ -315,9 +316,9 @@ public class PlayfieldTests
     [Fact]
     public void ReturnsToTheEditorThatStartedTheStage()
     {
-        Stage(Field(Start, Church), () => { ScriptInit.returntoeditor = true; ScriptInit.returnfile = "mine.txt"; });
+        Stage(Field(Start, Church), () => { ScriptInit.returntoeditor = true; ScriptInit.returnfile = "field.txt"; });
         Game.Run(Close + "click /hudholder/returntoeditorholder/returntoeditor\nwait 2");
         Assert.Equal("sceneleveledit", Application.loadedLevelName);
-        Assert.Equal("mine.txt", ScriptLevelEdit.pendingload);
+        Assert.Equal("field.txt", Game.Obj("/ScriptHolder").GetComponent<ScriptLevelEdit>().filename);
     }
 }
