@@ -38,15 +38,6 @@ public static partial class Scenes
     };
     static readonly string EditL3 = "borderwest bordereast border1_1 border1_11 border1_12 border1_6 border1_7 border1_5 border2_12 border2_10 border2_9 border2_9-2 border2_8";
 
-    // The footprint colliders the stamps copy (stampcollider), by collider id.
-    static readonly string EditColliders = "1x1 1x10 1x2 1x3 2x1 2x2 2x3 4x11 6x1 fatbuilding4x4 building10x10 building10x12 building10x14 " +
-        "building11x20 building11x45 building12x12 building12x15 building12x16 building12x27 building12x4 building12x8 building14x15 " +
-        "building16x12 building16x16 building16x8 building18x31 building18x40 building1x5 building20x28 building26x29 building28x28 " +
-        "building2x12 building2x4 building2x6 building2x8 building31x49 building32x32 building3x3 building3x4 building4x1 building4x10 " +
-        "building4x16 building4x21 building4x24 building4x31 building4x4 building4x5 building4x7 building4x8 building5x5 building6x10 " +
-        "building6x15 building6x16 building6x17 building6x40 building6x6 building6x60 building6x7 building6x8 building6x9 building7x20 " +
-        "building7x8 building8x10 building8x12 building8x17 building8x52 building8x8 building9x11";
-
     /// <summary>sceneleveledit: the level editor.</summary>
     static void LevelEdit()
     {
@@ -63,15 +54,7 @@ public static partial class Scenes
         placer.gameObject.AddComponent<tk2dSprite>().Collection = tiles;
         placer.gameObject.AddComponent<Rigidbody2D>();
         Engine.Place<ScriptColliderPass>("/leveleditl1placer/boxcollider").gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
-        // A footprint of l x w tiles: a box inside its diamond, centred as getposz reckons it.
-        foreach (string id in EditColliders.Split(' '))
-        {
-            string[] lw = id.Replace("fatbuilding", string.Empty).Replace("building", string.Empty).Split('x');
-            float l = int.Parse(lw[0]), w = int.Parse(lw[1]);
-            GameObject box = GameObject.Find("/colliderpool/colliderbox" + id);
-            box.AddComponent<BoxCollider2D>().size = new Vector2((l + w) * 4 - 1, (l + w) * 2 - 1);
-            box.transform.position = new Vector3((w - l) * 4, (l + w - 2) * 2, 0);
-        }
+        FootprintColliders();
         // Controls: the menu along the top and the tools down the right, outside the map area of the
         // screen (x < 1046, y < 629), as the editor tells them apart.
         string[] top = { "uinew", "uiload", "uisave", "uisaveas", "uigame", "uiquit", "uifaq", "uix0", "uix1", "uix2", "uix4", "minimapblue" };

@@ -85,15 +85,8 @@ public static partial class Scenes
         Fluff("/bossthunder", "bossthunder").AddComponent<CircleCollider2D>().radius = 48;
 
         Engine.Place<ScriptBorder>("/borderedge");
-        // The footprint colliders stamps copy, as the editor holds them (SceneLevelEdit), and the flippers'.
-        foreach (string id in EditColliders.Split(' '))
-        {
-            string[] lw = id.Replace("fatbuilding", string.Empty).Replace("building", string.Empty).Split('x');
-            float l = int.Parse(lw[0]), w = int.Parse(lw[1]);
-            GameObject box = GameObject.Find("/colliderpool/colliderbox" + id);
-            box.GetComponent<BoxCollider2D>().size = new Vector2((l + w) * 4 - 1, (l + w) * 2 - 1);
-            box.transform.position = new Vector3((w - l) * 4, (l + w - 2) * 2, 0);
-        }
+        // The footprint colliders stamps copy, as the editor holds them, and the flippers'.
+        FootprintColliders();
         foreach (string id in new[] { "flipperbottom1", "flippertop1" }) GameObject.Find("/colliderpool/colliderbox" + id).GetComponent<BoxCollider2D>().size = new Vector2(64, 16);
 
         Buttons("/tk2dCamera/summaryholder", "summaryreplay", "summarycontinue");
