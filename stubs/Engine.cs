@@ -99,13 +99,7 @@ namespace UnityEngine
         public static T Place<T>(string path, Action<T> configure = null) where T : MonoBehaviour
         {
             GameObject g = FindPath(path, false) ?? FindInactive(path) ?? FindPath(path, true);
-            if (configure == null) return g.AddComponent<T>();
-            var c = (T)Activator.CreateInstance(typeof(T), true);
-            c.gameObjectRef = g;
-            configure(c);
-            g.components.Add(c);
-            Added(c);
-            return c;
+            return (T)g.AddComponent(typeof(T), configure == null ? null : c => configure((T)c));
         }
 
         /// <summary>The object at an absolute path, active or not.</summary>

@@ -114,12 +114,16 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) => AddComponent(type, null);
+
+        /// <summary>Adds a component; configure sets its values before Awake, as a scene's inspector does.</summary>
+        internal Component AddComponent(Type type, Action<Component> configure)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (!components.Any(c => !c.destroyed && r.m_Type0.IsInstanceOfType(c))) AddComponent(r.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
+            configure?.Invoke(c);
             components.Add(c);
             Engine.Added(c);
             return c;
