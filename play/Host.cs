@@ -13,9 +13,6 @@ public static class Host
     {
         Engine.Reset();
         PlayerPrefs.Reload();
-        foreach (Type t in typeof(ScriptInit).Assembly.GetTypes())
-            if (t.TypeInitializer != null) // Invoke would not run an initialiser a second time
-                ((Action)Activator.CreateInstance(typeof(Action), null, t.TypeInitializer.MethodHandle.GetFunctionPointer()))();
         Engine.ScenePlacer = Scenes.Place;
         if (editor) Engine.Place<ScriptMain>("/ScriptMain");
         else Engine.LoadNow(Engine.SceneNames[0]);

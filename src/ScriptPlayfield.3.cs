@@ -25,18 +25,18 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					// Integer percentage. Mathf.RoundToInt rounds halves to even, so 33 of 40
 					// objects (82.5) shows 82, not 83.
 					destruction = Mathf.RoundToInt((float)destroyedobjects/totalobjects*100);
-					// A full clear ends the round at once, unless bossstate is 1. That case is
-					// held back so the summary is not raised while the boss is still pending.
-					if(destruction>=100 && bossstate!=1){
+					// A full clear ends the round at once only on a stage without a boss; a boss
+					// stage ends when the boss is dead and has paid its reward.
+					if(destruction>=100 && bossstate==0){
 						energy = 0;
 						ball.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 						remainingshots = 0;
 						setupsummary();
 					}
 				}else{
-					// With no countable objects the stage counts as 100% straight away. Bossstate
-					// 1 still holds it open.
-					if(bossstate!=1){
+					// With no countable objects the stage counts as 100% straight away; a boss
+					// stage is still held open until the boss is dead and has paid.
+					if(bossstate==0){
 						destruction = 100;
 						energy = 0;
 						ball.GetComponent<Rigidbody2D>().velocity = Vector2.zero;

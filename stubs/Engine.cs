@@ -307,7 +307,7 @@ namespace UnityEngine
             var map = new Dictionary<object, object>();
             GameObject CopyTree(GameObject s, Transform p)
             {
-                var g = new GameObject(p == null ? s.name + "(Clone)" : s.name) { blank = s.blank, scene = s.scene, sealedTree = s.sealedTree, tag = s.tag, layer = s.layer };
+                var g = new GameObject(p == null ? s.name + "(Clone)" : s.name) { blank = s.blank, scene = s.scene, sealedTree = s.sealedTree, layer = s.layer };
                 g.activeSelfFlag = s.activeSelfFlag;
                 map[s] = g;
                 map[s.transform] = g.transform;

@@ -34,10 +34,8 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-        public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
         public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
-        public static bool anyKeyDown => down.Count > 0;
 
         /// <summary>Host: the key goes down now; with once, it comes up after this frame.</summary>
         public static void Press(KeyCode k, bool once)
@@ -103,6 +101,5 @@ namespace UnityEngine
             TypeUsed = true;
             return TypedText;
         }
-        public static string TextField(Rect r, string text) => TextArea(r, text);
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
         readonly int instanceId = ++nextId;
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => instanceId;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -35,7 +34,6 @@ namespace UnityEngine
         {
             if (obj) Engine.pendingDestroy.Add(obj);
         }
-        public static void Destroy(Object obj, float t) => Destroy(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -49,17 +47,6 @@ namespace UnityEngine
             Component c = original as Component;
             return Engine.Copy(c.gameObject, null).GetComponent(c.GetType()) as T;
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = Instantiate(original);
-            Transform t = (copy as GameObject)?.transform ?? (copy as Component).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.AllObjects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object
@@ -86,7 +73,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
-        public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transform.parentRef == null || transform.parentRef.gameObject.activeInHierarchy);
@@ -109,8 +95,6 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
-        public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -133,13 +117,6 @@ namespace UnityEngine
         /// scene is searched before the objects kept across loads. A scene object that is not there at
         /// all, active or not, is made blank at that path.</summary>
         public static GameObject Find(string name) => Engine.FindPath(name, true);
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in components.ToList())
-                if (c is MonoBehaviour) Engine.Invoke(c, methodName, value == null ? null : new[] { value });
-        }
     }
 
     public class Component : Object
@@ -148,10 +125,7 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef.transform;
         public override string name { get => gameObjectRef.name; set => gameObjectRef.name = value; }
-        public string tag { get => gameObjectRef.tag; set => gameObjectRef.tag = value; }
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObjectRef.GetComponent(type);
-        public T[] GetComponents<T>() => gameObjectRef.GetComponents<T>();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T GetComponentInParent<T>()
         {
@@ -175,7 +149,6 @@ namespace UnityEngine
             Walk(transform);
             return list.ToArray();
         }
-        public void SendMessage(string methodName, object value = null) => gameObjectRef.SendMessage(methodName, value);
 
         /// <summary>A field-for-field copy, for Instantiate.</summary>
         internal Component ShallowCopy() => (Component)MemberwiseClone();
@@ -207,11 +180,9 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) => eulerAngles = eulerAngles + new Vector3(x, y, z);
         public void Rotate(Vector3 e) => Rotate(e.x, e.y, e.z);
         public void Translate(float x, float y, float z) => position = position + new Vector3(x, y, z);
-        public void Translate(Vector3 v) => position = position + v;
 
         public Transform parent { get => parentRef; set => SetParent(value, true); }
         public Transform root => parentRef == null ? this : parentRef.root;
-        public int childCount => children.Count;
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
@@ -253,7 +224,6 @@ namespace UnityEngine
                     Engine.Invoke(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -261,8 +231,6 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>A component type that AddComponent adds first when the object lacks it.</summary>

@@ -23,19 +23,13 @@ namespace UnityEngine
         public void WakeUp() { }
     }
 
-    public class PhysicsMaterial2D : Object
-    {
-        public float bounciness { get; set; }
-        public float friction { get; set; } = 0.4f;
-    }
+    public class PhysicsMaterial2D : Object { }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public PhysicsMaterial2D sharedMaterial { get; set; }
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-        public Bounds bounds { get { Shape2D s = Shape(); return new Bounds(s.center, s.radius >= 0 ? new Vector3(2 * s.radius, 2 * s.radius, 0) : new Vector3(2 * s.half.x, 2 * s.half.y, 0)); } }
 
         internal Vector2 Scale => new Vector2(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
         internal Vector2 World(Vector2 local) { Vector3 s = transform.lossyScale; return (Vector2)transform.position + new Vector2(local.x * s.x, local.y * s.y); }

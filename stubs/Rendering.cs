@@ -1,4 +1,5 @@
-// Stand-in for Unity's rendering and UI components: they hold their values only, nothing is drawn.
+// Stand-in for Unity's rendering and UI components (UnityEngine.UI, UnityEngine.SceneManagement):
+// they hold their values only, nothing is drawn.
 // Camera maps screen pixels to the world around its position (tk2d's bottom-left origin).
 namespace UnityEngine
 {
@@ -53,7 +54,6 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         public string text { get; set; } = string.Empty;
-        public Color color { get; set; } = Color.white;
     }
 
     public class Scrollbar : Behaviour
@@ -64,8 +64,5 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SceneManagement
 {
-    public static class SceneManager
-    {
-        public static void LoadScene(string name) => Application.LoadLevel(name);
-    }
+    public static class SceneManager { }
 }

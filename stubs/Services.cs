@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
     }
 
     public static class Time
@@ -22,7 +21,6 @@ namespace UnityEngine
         public static float deltaTime => fixedDeltaTime;
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float timeScale { get; set; } = 1;
     }
 
     public static class Application
@@ -87,7 +85,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
         public static void DeleteKey(string key) => Prefs.Remove(key);
-        public static void DeleteAll() => Prefs.Clear();
         public static int GetInt(string key, int def = 0) => Prefs.TryGetValue(key, out object v) && v is int i ? i : def;
         public static float GetFloat(string key, float def = 0) => Prefs.TryGetValue(key, out object v) && v is float f ? f : def;
         public static string GetString(string key, string def = "") => Prefs.TryGetValue(key, out object v) && v is string s ? s : def;

@@ -33,9 +33,6 @@ public class tk2dSpriteCollectionData : Object
         return c;
     }
 
-    public tk2dSpriteDefinition[] spriteDefinitions => defs.ToArray();
-    public int Count => defs.Count;
-
     public int GetSpriteIdByName(string name)
     {
         int i = defs.FindIndex(d => d.name == name);
@@ -58,13 +55,11 @@ public class tk2dBaseSprite : Behaviour
     }
     public int spriteId { get; set; }
     public Color color { get; set; } = Color.white;
-    public Vector3 scale { get; set; } = Vector3.one;
 
     public tk2dSpriteDefinition CurrentSprite => Collection.Definition(spriteId);
     public tk2dSpriteDefinition GetCurrentSpriteDef() => CurrentSprite;
 
     public bool SetSprite(string name) => SetSprite(Collection, name);
-    public bool SetSprite(int id) { spriteId = id; return CurrentSprite != null; }
     public bool SetSprite(tk2dSpriteCollectionData c, string name)
     {
         int id = c.GetSpriteIdByName(name);
@@ -73,7 +68,6 @@ public class tk2dBaseSprite : Behaviour
         spriteId = id;
         return true;
     }
-    public bool SetSprite(tk2dSpriteCollectionData c, int id) { Collection = c; spriteId = id; return CurrentSprite != null; }
 
     public Bounds GetBounds() => new Bounds(Vector3.zero, Vector3.zero);
 }
@@ -118,10 +112,8 @@ public class tk2dStaticSpriteBatcher : Behaviour
     public enum Flags { None = 0, GenerateCollider = 1, FlattenDepth = 2, SortToCamera = 4 }
     public tk2dBatchedSprite[] batchedSprites;
     public tk2dSpriteCollectionData spriteCollection;
-    Flags flags = Flags.GenerateCollider;
 
-    public void SetFlag(Flags flag, bool value) => flags = value ? flags | flag : flags & ~flag;
-    public bool CheckFlag(Flags flag) => (flags & flag) != 0;
+    public void SetFlag(Flags flag, bool value) { }
     public void Build() { }
     public void UpdateMatrices() { }
 }

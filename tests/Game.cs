@@ -15,6 +15,9 @@ public static class Game
         folder ??= Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         Directory.SetCurrentDirectory(folder);
+        foreach (Type t in typeof(ScriptInit).Assembly.GetTypes()) // the game's static fields start fresh too
+            if (t.TypeInitializer != null) // Invoke would not run an initialiser a second time
+                ((Action)Activator.CreateInstance(typeof(Action), null, t.TypeInitializer.MethodHandle.GetFunctionPointer()))();
         Host.Boot(editor);
         Run(commands);
     }

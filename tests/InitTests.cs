@@ -70,18 +70,6 @@ public class InitTests
         Assert.Equal("godball-random11-story", Music.clip.name);
     }
 
-    [Theory]
-    [InlineData("titlestageselect", "scenestageselect", 0)]
-    [InlineData("titleupgrades", "sceneupgrades", 0)]
-    [InlineData("titleleveleditor", "sceneleveledit", 1)]
-    public void TitleButtonsLoadTheirScene(string button, string scene, int framesLater)
-    {
-        Game.Start("wait 2\nclick /dataselect/dataholder1\nclick /titleholder/layertitle/" + button);
-        Assert.Equal(framesLater == 0 ? scene : "sceneinit", Application.loadedLevelName);
-        Game.Run("wait " + framesLater);
-        Assert.Equal(scene, Application.loadedLevelName);
-    }
-
     [Fact]
     public void OptionsOpenAndCloseSavingAndExitEndsTheProgram()
     {

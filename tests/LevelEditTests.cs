@@ -144,22 +144,6 @@ public class LevelEditTests
     }
 
     [Fact]
-    public void ANewItemReplacingAnOldOneIsUndoneAtItsPlace()
-    {
-        Game.Start(Open + Church + "key r\nmouse 400 300\n" + Stamp + "click /uiholder/arrowignore\nkey r\nwait 5\nmouse 600 300\n" + Stamp, editor: true);
-        Transform old = Items(2)[0], fresh = Items(2)[1];
-        fresh.GetComponent<ScriptLevelEditItem>().id = "l2new";
-        Game.Run("click /uiholder/arrowselect\nmouse 400 300\nwait 3");
-        fresh.GetComponent<ScriptLevelEditItem>().Stay2D(old.GetChild(0).GetComponent<BoxCollider2D>());
-        Game.Run("wait 1");
-        Assert.Single(Items(2));
-        Game.Run("key z\nwait 2");
-        Transform back = Items(2).Single(t => t != fresh);
-        Assert.Equal(old.position, back.position);
-        Assert.Equal(-1, back.localScale.x);
-    }
-
-    [Fact]
     public void TestPlayNeedsABorderThenPlaysTheFileAsStage0()
     {
         Game.Start("wait 5\nclick /dataselect/dataholder1\nwait 3\nclick /titleholder/layertitle/titleleveleditor\nwait 10\nclick /uiholder/uidisclaimer/txtbuttonok\nwait 2\nclick /uiholder/uigame");

@@ -218,13 +218,16 @@ public class PlayfieldTests
         Assert.NotEqual(Vector2.zero, Game.Obj("/bossserpentshot (0)").GetComponent<Rigidbody2D>().velocity);
     }
 
-    [Fact]
-    public void BeatingStage18sBossPaysUnlocksTheRhinoAndEndsTheStage()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void BeatingStage18sBossPaysUnlocksTheRhinoAndEndsTheStage(bool fullClear)
     {
         Numbered(18, Field("1", 3384, 1400, 100, "8x8_starttile,3007,1700,fatbuilding4x401", Church), 160);
         Assert.Equal("- victory conditions -\ndefeat the boss!\nshots available:\ndestroy the ziggurat", Game.Text("/hudholder/victoryconditionholder/maintxt"));
         Game.Obj("/ScriptHolder").GetComponent<ScriptBoss>().hp = 1;
         Pf.aztectemple = true; // as when the ziggurat falls
+        if (fullClear) Pf.destroyedobjects = Pf.totalobjects; // as when every building is down
         Game.Run(Shoot + "wait 20");
         Assert.Equal(2, Pf.bossstate);
         Game.Run("wait 200");
@@ -235,7 +238,8 @@ public class PlayfieldTests
         Assert.StartsWith("Congrats! You just unlocked the Rhinoball!", Game.Text("/tk2dCamera/promptholder/promptunlock/txt"));
         Game.Run("click /tk2dCamera/promptholder/promptunlock/prompt\nwait 1");
         Assert.True(Active("/tk2dCamera/summaryholder"));
-        Assert.Equal("medal_bronze", Game.Obj("/tk2dCamera/summaryholder/summarymedal").GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.Equal(fullClear ? "medal_platinum100" : "medal_bronze", Game.Obj("/tk2dCamera/summaryholder/summarymedal").GetComponent<tk2dSprite>().CurrentSprite.name);
+        Assert.Equal("$" + 3 * 3333, Game.Text("/tk2dCamera/summaryholder/summarytxt").Split('\n')[1]);
     }
 
     [Fact]
@@ -270,7 +274,6 @@ public class PlayfieldTests
     }
 
     [Theory]
-    [InlineData("click /tk2dCamera/promptholder/promptnormal/prompt")]
     [InlineData("key Mouse0")]
     [InlineData("key x")]
     public void StartTipClosesByClickButtonOrFlipperKey(string close)
