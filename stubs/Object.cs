@@ -126,7 +126,6 @@ namespace UnityEngine
         public Transform transform => gameObjectRef.transform;
         public override string name { get => gameObjectRef.name; set => gameObjectRef.name = value; }
         public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parentRef)
