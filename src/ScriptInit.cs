@@ -374,9 +374,9 @@ public partial class ScriptInit : MonoBehaviour
 				filenameout = string.Empty;
 				loadlevel = string.Empty;
 				// The cursor was kept across scenes with DontDestroyOnLoad, so it must be
-				// destroyed explicitly along with this component.
+				// destroyed explicitly along with this object, which scene 0 brings anew.
 				Destroy (cursor);
-				Destroy (this);
+				Destroy (gameObject);
 		}
 
 

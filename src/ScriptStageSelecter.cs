@@ -109,8 +109,8 @@ public class ScriptStageSelecter : MonoBehaviour
         try
         {
             initscript = GameObject.Find("/Main").GetComponent<ScriptInit>();
-            // Throws past the end of scoredata or without /Main; the catch leaves the block as
-            // laid out.
+            // Throws past the end of scoredata or without /Main; the catch leaves the block's
+            // data as laid out.
             currentdata = ScriptInit.scoredata[id];
             if (!currentdata.completed) 
             {
@@ -163,19 +163,19 @@ public class ScriptStageSelecter : MonoBehaviour
                 aninew = true; 
             }
 
-            currentgroup = ScriptInit.stagegroup; 
-            // Blocks not on the current page sit 3000 to the right; paging shifts them back by the
-            // same amount.
-            if (stagegroup != currentgroup)
-            {
-                transform.position = new Vector3(transform.position.x + 3000, transform.position.y, transform.position.z); 
-            }
-
             bottomtext.transform.localPosition = new Vector3(0f, -6f, 0f); 
         }
         catch
         {
             Debug.Log("no init script :<");
+        }
+
+        currentgroup = ScriptInit.stagegroup; 
+        // Blocks not on the current page sit 3000 to the right; paging shifts them back by the
+        // same amount.
+        if (stagegroup != currentgroup)
+        {
+            transform.position = new Vector3(transform.position.x + 3000, transform.position.y, transform.position.z); 
         }
 
         // Only block 0 sets the arrows, so they are hidden once. Group 0 hides left and above 3
