@@ -132,6 +132,15 @@ public class LevelEditTests
     }
 
     [Fact]
+    public void ALevelWithA4x4_2StampLoadsWhole()
+    {
+        Game.Start(Open, editor: true);
+        File.WriteAllText("v2.txt", "1{2,4x4_church,3080,1784,4x4_201}{2,4x4_church,3200,1784,building4x401}");
+        Game.Run("click /uiholder/uiload\nbutton ..\nbutton " + Path.GetFileName(Directory.GetCurrentDirectory()) + "/\nbutton v2.txt\nwait 5");
+        Assert.Equal(2, Items(2).Length);
+    }
+
+    [Fact]
     public void UndoRestoresEachStepAndTheRingDropsTheOldest()
     {
         // A reused slot that held tiles undoes an object step as an object.
