@@ -487,8 +487,9 @@ public class ScriptCollider : MonoBehaviour {
 	}
 	private void animateshake() {
 		Vector3 pos = playscript.objpool[id].obj.transform.position;
-		// A 12-step cycle of left, up, down and right 2-unit nudges, repeated three times. cframe
-		// is set to -1 before the increment so the next shake starts at 0.
+		// A 12-step cycle of left, up, down and right 2-unit nudges, repeated three times; the last
+		// step puts the object back. cframe is set to -1 before the increment so the next shake
+		// starts at 0.
 		switch (cframe) {
 		case 0:case 4:case 8:
 			shiftx = -2;
@@ -510,6 +511,8 @@ public class ScriptCollider : MonoBehaviour {
 		if (cframe >= 11) {
 			cframe = -1;
 			shake = false;
+			shiftx = 0;
+			shifty = 0;
 		}
 		cframe++;
 		playscript.objpool[id].obj.transform.position = new Vector3(Mathf.Abs(basepos.x) + shiftx, basepos.y + shifty, pos.z);
@@ -931,6 +934,7 @@ public class ScriptCollider : MonoBehaviour {
 							newpos.x *= roundto;
 						}
 					}
+					rb2d.MovePosition(newpos);
 				}
 				break;
 			case 6:
@@ -956,6 +960,7 @@ public class ScriptCollider : MonoBehaviour {
 							newpos.x *= roundto;
 						}
 					}
+					rb2d.MovePosition(newpos);
 					playscript.objpool[id].obj.GetComponent<tk2dClippedSprite>().SetSprite(animate_name2 + "3");
 				}
 				break;
@@ -982,6 +987,7 @@ public class ScriptCollider : MonoBehaviour {
 							newpos.x *= roundto;
 						}
 					}
+					rb2d.MovePosition(newpos);
 					playscript.objpool[id].obj.GetComponent<tk2dClippedSprite>().SetSprite(animate_name2 + "2");
 				}
 				break;

@@ -352,9 +352,8 @@ public class ScriptFluff : MonoBehaviour
 				{
 						subobject.SetActive(false);
 						subobject2.SetActive(false);
-						// An all-zero Quaternion is not a valid rotation; this is what resets a
-						// flung person's spin.
-						transform.localRotation = new Quaternion(0,0,0,0);
+						// This resets a flung person's spin.
+						transform.localRotation = Quaternion.identity;
 				}
 				if (type == "lightning")
 						transform.GetComponent<BoxCollider2D>().enabled = false;
@@ -368,8 +367,8 @@ public class ScriptFluff : MonoBehaviour
 				gameObject.SetActive(false);
 		}
 		/// <summary>
-		/// An empty newtype keeps the current type. Counters are reset here, but water and
-		/// blanktilecounter are not.
+		/// An empty newtype keeps the current type. Counters and the water flag are reset here,
+		/// but blanktilecounter is not.
 		/// </summary>
 		public void activate(string newtype = "")
 		{
@@ -379,6 +378,7 @@ public class ScriptFluff : MonoBehaviour
 				starttimer = 0;
 				tmrfire = 0;
 				superimmune = 0;
+				water = false;
 				switch(type)
 				{
 				case "splashy":

@@ -141,7 +141,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					float raddistxf = (((pixelpos.x/8)-(ball.transform.position.x/8)));
 					float raddistyf = (((pixelpos.y/4)-((ball.transform.position.y+4)/4)));
 					if(Mathf.Abs(raddistxf/2)<Mathf.Abs(raddistyf)){
-						if(raddistyf>0){
+						if(raddistyf<0){
 							pixelpos.y+=4;
 						}else{
 							pixelpos.y-=4;
@@ -391,7 +391,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 
 		System.TimeSpan span = TimeSpan.FromMilliseconds(ticks);
         int seconds = span.Seconds;
-        int minutes = span.Minutes;
+        int minutes = (int)span.TotalMinutes;
         if (minutes > 99) { minutes = 99; seconds = 99; }
 
 		string timere = minutes+":"+seconds;

@@ -273,7 +273,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					var ctf = 0.0f;
 					// The velocity is scaled so the larger axis becomes ±30 and the other keeps
 					// its ratio, with a nonzero small axis held at a magnitude of at least 1. For
-					// example, (300,-100) becomes (30,-10).
+					// example, (300,-100) becomes (30,-10), and a ball at rest gets (0,30).
 					if (Mathf.Abs(v2.x)>Mathf.Abs(v2.y)) {
 						preaimmax = Mathf.Abs(v2.x);
 						ctf=Mathf.Abs(v2.y)/Mathf.Abs(v2.x);
@@ -298,7 +298,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					}
 					else {
 						preaimmax = Mathf.Abs(v2.y);
-						ctf=Mathf.Abs(v2.x)/Mathf.Abs(v2.y);
+						ctf=v2.y==0?0:Mathf.Abs(v2.x)/Mathf.Abs(v2.y);
 						if (v2.y<0) {
 							v2.y=-30;
 						}

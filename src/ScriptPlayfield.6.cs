@@ -341,6 +341,7 @@ public partial class ScriptPlayfield : MonoBehaviour
 			{
 				StreamReader sr = new StreamReader(tpath); // else, it's from a file
 				tstring = sr.ReadToEnd();
+				sr.Close();
 				levelname = tpath;
 			}
 			catch 

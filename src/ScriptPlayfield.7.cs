@@ -79,9 +79,9 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			targetin = target;
 			targetin.x += 8;
 			targetin.y += 4;
+			targetout = findtileat(targetin);
 			try {
-			// This reads targetout as left by the last walk, not a lookup of the targetin just
-			// computed. The try swallows index errors when that lookup returned -1.
+			// The try swallows the index error when the tile above is off the map (-1).
 			if(batchers[Mathf.RoundToInt(targetout.x)].batchedSprites[Mathf.RoundToInt(targetout.y)].spriteId != 306) {
 				complete = false;
 				target = targetin;
@@ -111,9 +111,8 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					targetin.x += 8;
 					targetin.y += 4;
 					targetout = findtileat(targetin);
-					// No try here. A neighbour that findtileat cannot resolve (-1) would index out
-					// of range.
-					if(batchers[Mathf.RoundToInt(targetout.x)].batchedSprites[Mathf.RoundToInt(targetout.y)].spriteId != 306) {
+					// A neighbour that findtileat cannot resolve (-1) is off the map and skipped.
+					if(targetout.x > -1 && batchers[Mathf.RoundToInt(targetout.x)].batchedSprites[Mathf.RoundToInt(targetout.y)].spriteId != 306) {
 						complete = false;
 						target = targetin;
 						break;
@@ -121,9 +120,9 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					targetin.Set(point.x, point.y);
 					targetin.x -= 8;
 					targetin.y -= 4;
-					//dont try to find it if theres no feasable way it can be on the map
+					targetout = findtileat(targetin);
+					//dont test it if it isnt on the map
 					if(targetout.x > -1) {
-						targetout = findtileat(targetin);
 						if(batchers[Mathf.RoundToInt(targetout.x)].batchedSprites[Mathf.RoundToInt(targetout.y)].spriteId != 306) {
 							complete = false;
 							target = targetin;
@@ -385,7 +384,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 	
 	/// <summary>
 	/// Returns a 0-360 angle from a piecewise-linear ratio, not a true arctangent. Within a
-	/// quadrant, a ratio of 1 maps to 45 and a ratio of 0.5 to 30 or 60.
+	/// quadrant, a ratio of 1 maps to 45 and a ratio of 0.5 to 22.5 or 67.5.
 	/// </summary>
 	private float getangle(Vector2 center, Vector2 tpoint) {
 		float xlen = tpoint.x - center.x;
@@ -399,10 +398,10 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			anglefact = 0;
 		}else if(xabs > yabs) {
 			anglefact = 0;
-			anglefact += (yabs/xabs) * 90;
+			anglefact += (yabs/xabs) * 45;
 		}else{
 			anglefact = 90;
-			anglefact -= (xabs/yabs) * 90;
+			anglefact -= (xabs/yabs) * 45;
 		}
 		if(xlen >= 0 && ylen < 0) {
 			//bottomright

@@ -91,16 +91,16 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					if(templs.name == "border1_5oclock" || templs.name == "border1_6oclock" || templs.name == "border1_1oclock"){
 						// The SortedList key is posy plus a tiny posx-based term, so two edge
 						// tiles on the same row get distinct keys. Add throws on a duplicate key.
-						// The keys and values are strings, so they sort as text, not as numbers.
-						// Example: posy 1200 with posx 80 gives the key "1200.001".
-						borderedge.Add( templs.posy + ((templs.posx/8) * 0.0001)+"", templs.posx+"");
+						// The keys are numbers, so the rows sort by y. Example: posy 1200 with
+						// posx 80 gives the key 1200.001.
+						borderedge.Add( templs.posy + ((templs.posx/8) * 0.0001), templs.posx+"");
 					}else if(templs.name == "border2_12"){
 						flip = -1* templs.scalex;
 						// A border2_12 tile stores its x multiplied by -scalex. An unflipped tile
 						// (scalex 1) therefore stores a negative x, which the edge loop below
 						// draws as "edge_arm". The key's tiebreak uses the stamp index i, not
 						// posx.
-						borderedge.Add( templs.posy + (i * 0.0001)+"", templs.posx*flip+"");
+						borderedge.Add( templs.posy + (i * 0.0001), templs.posx*flip+"");
 					}
 				}				
 			}else{				
@@ -242,7 +242,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		}
 		loadpoints[loadpoints.Length-1] = edgepoints[0];
 		edge.points = loadpoints;
-		// This walks the string-sorted border edge from the last key to the first. A negative
+		// This walks the y-sorted border edge from the last key to the first. A negative
 		// stored x selects the edge_arm sprite and is made positive. x is rounded and y is
 		// floored, because the key carries the fractional tiebreak.
 		for(i = borderedge.Count-1; i >= 0 ; i --){
@@ -250,7 +250,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 				sprite.spriteCollection = spriteCollection3;
 				sprite.spriteId = spriteCollection3.GetSpriteIdByName("edge_tile");	
 				dx = (string)borderedge.GetByIndex(i);
-				dy = (string)borderedge.GetKey(i);
+				dy = borderedge.GetKey(i)+"";
 				if(float.Parse(dx) < 0){
 					sprite.spriteId = spriteCollection3.GetSpriteIdByName("edge_arm");
 					dx = Mathf.Abs(float.Parse(dx))+"";

@@ -100,10 +100,11 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		}
 
 		
-		// Pooled objects keep the colour and collider state of their last effect, so both are
-		// reset before the new type is set up.
+		// Pooled objects keep the colour, collider state and dust binding of their last effect,
+		// so all three are reset before the new type is set up.
 		fxpool [currentfx].obj.GetComponent<tk2dClippedSprite> ().color = Color.white;
 		fxpool[currentfx].obj.GetComponent<CircleCollider2D>().enabled = false;
+		fxpool[currentfx].bindid = -1;
 
 		
 		switch (type) {
@@ -274,6 +275,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		fxpool[currentfx].bindid = -1;
 		fxpool[currentfx].eframe = 1;
 		fxpool [currentfx].obj.GetComponent<tk2dClippedSprite> ().color = Color.white;
+		fxpool[currentfx].obj.GetComponent<CircleCollider2D>().enabled = false;
 
 		switch (type) {
 		case "fire":
@@ -672,7 +674,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			// x is counted in 8-unit steps and y in 4-unit steps. dist1 is halved before the axes
 			// are compared.
 			if(Mathf.Abs(dist1/2f) < Mathf.Abs(dist2)){
-				if(dist2 > 0){
+				if(dist2 < 0){
 					finalpos.y += 4;
 				}else{
 					finalpos.y -= 4;

@@ -184,11 +184,11 @@ public class ScriptSpecial : MonoBehaviour
                         gameObject.SetActive(false);
                     }
                 }
-                if (type == "dino") 
+                if (type == "dino" && immunity != 1) 
                 {
                     vel = new Vector2(1f, 1f); 
                     // Hitting a border starts the explosion at once: immunity 3 counts to 2 in the
-                    // next step.
+                    // next step. An explosion already playing (immunity 1) is not restarted.
                     GetComponent<CircleCollider2D>().radius = 120f + ScriptInit.spabilityups * 5;
                     immunity = 3; 
                 }

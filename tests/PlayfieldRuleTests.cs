@@ -57,6 +57,16 @@ public class PlayfieldRuleTests
     }
 
     [Fact]
+    public void APointBetweenTilesReadsTheTileTowardTheBall()
+    {
+        (int j, int i) = Tile(2000, 1116); // the one water tile (sprite 0), 16 below the tile above the ball
+        Stage(Field("8x8_starttile,2000,1080,fatbuilding4x401", Church) + "{x," + j + "," + i + ",0,1}");
+        Assert.Equal(new Vector2(2000, 1128), (Vector2)Game.Obj("/ball").transform.position); // between four tiles
+        Assert.Equal("1x1_water", Get<string>(Pf, "currenttile"));
+        Assert.Equal("1x1_water", Pf.tilenameat(new Vector2(2000, 1136))); // a point above the ball steps down to it
+    }
+
+    [Fact]
     public void PauseResumesAnAimOnlyIfOneWasHeld()
     {
         Stage(Field(Start, Church, Diner));

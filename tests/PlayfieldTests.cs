@@ -149,6 +149,9 @@ public class PlayfieldTests
         Assert.Equal(30, Math.Max(Math.Abs(Ball.velocity.x), Math.Abs(Ball.velocity.y)));
         Game.Run("release Space\nwait 1");
         Assert.True(Ball.velocity.x > 500 && Math.Abs(Ball.velocity.y) < Ball.velocity.x);
+        Ball.velocity = new Vector2(0.5f, 0.5f); // creeping: the step stops it dead, and fire aims it from rest
+        Game.Run("key Space\nwait 2");
+        Assert.True(Ball.velocity.x > 500);
         Game.Run("key /\nwait 1");
         Assert.True(Pf.energy <= 0);
         Game.Run("wait 400");
