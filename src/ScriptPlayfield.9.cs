@@ -555,6 +555,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					break;
 				case "splat":
 					if(f.frame == 10){
+						f.frame = -1;
 						f.eframe++;
 						// From step 7 the blood pool fades by 0.0001 alpha per step until alpha
 						// reaches 0. It is never deactivated.

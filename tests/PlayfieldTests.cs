@@ -108,6 +108,13 @@ public class PlayfieldTests
     }
 
     [Fact]
+    public void AStampWithAVariantFootprintLoadsWhole()
+    {
+        Stage(Field(Start, "4x4_church,2008,1240,4x4_201", Diner)); // 4x4_2: the church's 4x4 footprint
+        Assert.Equal(2, Pf.totalobjects);
+    }
+
+    [Fact]
     public void BeforeLaunchPansPicksStartTilesAndChangesUnlockedBalls()
     {
         Stage(Field(Start, "8x8_starttile,1880,1140,fatbuilding4x401", Church), () => ScriptInit.rhinounlocked = true);
