@@ -515,7 +515,7 @@ public class ScriptLevelEdit : MonoBehaviour
 		string spriteid = cid.Replace("fatbuilding", string.Empty);
 		spriteid = spriteid.Replace("building", string.Empty);
         // A variant suffix such as the "_2" of "4x4_2" is cut off, so "4x4_2" reads as 4x4.
-        if (spriteid.IndexOf("_") > -1) { spriteid = spriteid.Substring(0,spriteid.IndexOf("_")); }
+        spriteid = spriteid.Split('_')[0];
         // Handles two-digit lengths. "12x16" has 'x' at index 2, which gives l=12 and w=16.
         if (spriteid.IndexOf("x") == 2) {
             tl = spriteid.Substring(0,2);

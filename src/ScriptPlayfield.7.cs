@@ -431,7 +431,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		string tcid = cid.Replace("fatbuilding", string.Empty);
 		tcid = tcid.Replace("building", string.Empty);
 		// A variant suffix such as the "_2" of "4x4_2" is cut off, so "4x4_2" reads as 4x4.
-		if(tcid.IndexOf("_") > -1) { tcid = tcid.Substring(0,tcid.IndexOf("_")); }
+		tcid = tcid.Split('_')[0];
 		if(tcid.IndexOf("x") == 2) {
 			cwidth = tcid.Substring(0,2);
 			cheight = tcid.Substring(3,tcid.Length-3);

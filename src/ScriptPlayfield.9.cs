@@ -583,7 +583,6 @@ public partial class ScriptPlayfield : MonoBehaviour {
 							}
 						}else{
 							
-							f.frame = -1;
 							f.fxsprite.SetSprite("splat" + f.eframe);
 						}
 					}
