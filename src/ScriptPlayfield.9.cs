@@ -560,8 +560,8 @@ public partial class ScriptPlayfield : MonoBehaviour {
 						// From step 7 the blood pool fades by 0.0001 alpha per step until alpha
 						// reaches 0. It is never deactivated.
 						if(f.eframe >= 7){
-							if(f.obj.GetComponent<tk2dSprite>().color.a > 0f){
-								f.obj.GetComponent<tk2dSprite>().color = new Color(255f,255f,255f,f.obj.GetComponent<tk2dSprite>().color.a - 0.0001f);
+							if(f.fxsprite.color.a > 0f){
+								f.fxsprite.color = new Color(255f,255f,255f,f.fxsprite.color.a - 0.0001f);
 								break;
 							}
 						}

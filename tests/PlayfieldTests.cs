@@ -183,6 +183,26 @@ public class PlayfieldTests
         Assert.Equal("$" + Pf.dollars, Game.Text("/hudholder/topbar/dollartxt"));
     }
 
+    [Fact]
+    public void ASplatSettlesIntoABloodPoolThatFades()
+    {
+        var log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Stage(Field(Start, Church, "cashpile1_3x3,2008,1184,building3x301", Diner));
+            Game.Run(Shoot + "wait 600");
+        }
+        finally { Console.SetOut(stdout); }
+        Assert.DoesNotContain("Exception", log.ToString());
+        var pools = Get<System.Collections.IList>(Pf, "fxpool").Cast<object>().Where(f => Get<string>(f, "type") == "splat")
+            .Select(f => Get<tk2dClippedSprite>(f, "fxsprite")).ToList();
+        Assert.NotEmpty(pools);
+        Assert.All(pools, s => Assert.Equal("bloodpool", s.CurrentSprite.name));
+        Assert.All(pools, s => Assert.True(s.color.a < 1));
+    }
+
     [Theory]
     [InlineData("cheetah", "/cheetahspecial")]
     [InlineData("rhinoball", "/rhinospecial")]
