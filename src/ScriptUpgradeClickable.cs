@@ -96,7 +96,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 		}
 		
 		tk2dTiledSprite bar;
-		int num=-1;
+		int newlevel=-1;
 		int butnum=-1;
 		switch(id){
 			case "speed":{
@@ -113,7 +113,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 						return;
 					}
 					ScriptInit.money-=reqdollar(ScriptInit.speedups);
-					num = ScriptInit.speedups;butnum = 0;
+					newlevel = ScriptInit.speedups;butnum = 0;
 				}else{
 					initscript.playsound("blipfailure",false);
 					return;
@@ -129,7 +129,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 						return;
 					}
 					ScriptInit.money-=reqdollar(ScriptInit.staminaups);
-					num = ScriptInit.staminaups;butnum = 1;
+					newlevel = ScriptInit.staminaups;butnum = 1;
 				}else{
 					initscript.playsound("blipfailure",false);
 					return;
@@ -145,7 +145,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 						return;
 					}
 					ScriptInit.money-=reqdollar(ScriptInit.powerups);
-					num = ScriptInit.powerups;butnum = 2;
+					newlevel = ScriptInit.powerups;butnum = 2;
 				}else{
 					initscript.playsound("blipfailure",false);
 					return;
@@ -161,7 +161,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 						return;
 					}
 					ScriptInit.money-=reqdollar(ScriptInit.buoyancyups);
-					num = ScriptInit.buoyancyups; butnum = 3;
+					newlevel = ScriptInit.buoyancyups; butnum = 3;
 				}else{
 					initscript.playsound("blipfailure",false);
 					return;
@@ -177,7 +177,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 						return;
 					}
 					ScriptInit.money-=reqdollar(ScriptInit.luckups);
-					num = ScriptInit.luckups; butnum = 4;
+					newlevel = ScriptInit.luckups; butnum = 4;
 				}else{
 					initscript.playsound("blipfailure",false);
 					return;
@@ -193,7 +193,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 						return;
 					}
 					ScriptInit.money-=reqdollar(ScriptInit.spabilityups);
-					num = ScriptInit.spabilityups; butnum = 5;
+					newlevel = ScriptInit.spabilityups; butnum = 5;
 				}else{
 					initscript.playsound("blipfailure",false);
 					return;
@@ -209,7 +209,7 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 						return;
 					}
 					ScriptInit.money-=reqdollar(ScriptInit.spmeterups);
-					num = ScriptInit.spmeterups; butnum = 6;
+					newlevel = ScriptInit.spmeterups; butnum = 6;
 				}else{
 					initscript.playsound("blipfailure",false);
 					return;
@@ -277,10 +277,10 @@ public class ScriptUpgradeClickable : MonoBehaviour {
 		}
 		// Reached only after a successful attribute purchase; every other path returns earlier.
 		initscript.playsound("purchase",false);
-		if(num>=0){
+		if(newlevel>=0){
 			bar = GameObject.Find("/barholder/"+"bar"+id).GetComponent<tk2dTiledSprite>();
 			// Each level is a 59-pixel tile, so level 10 draws a 590x28 bar.
-			bar.dimensions = new Vector2(num*59,28);
+			bar.dimensions = new Vector2(newlevel*59,28);
 		}
 		if(butnum>=0){
 			GameObject.Find("/dollartext").GetComponent<TextMesh>().text = "$"+ScriptInit.money;
