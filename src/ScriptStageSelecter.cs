@@ -41,7 +41,7 @@ public class ScriptStageSelecter : MonoBehaviour
         fb.searchPattern = "*.txt"; 
 
 	    string tempid = gameObject.name.Replace("stageblock (",""); 
-        int positions = 0; 
+        int column = 0; 
         tempid = tempid.Replace(")", "");
         id = int.Parse(tempid);
 
@@ -60,15 +60,15 @@ public class ScriptStageSelecter : MonoBehaviour
 
         if (subposition < 6) 
         {
-            positions = subposition; 
+            column = subposition; 
         }
         else
         {
-            positions = subposition - 6;
+            column = subposition - 6;
         }
 
         // Columns are 173 apart from x -433.
-        float posx = -433f + (173 * positions);
+        float posx = -433f + (173 * column);
         float posy = 157f; 
         if (subposition > 5)
         {
@@ -77,22 +77,22 @@ public class ScriptStageSelecter : MonoBehaviour
 
         transform.position = new Vector3(posx, posy, 0f); 
 
-        int level1 = 0; 
-        int level2 = 0; 
+        int world = 0; 
+        int worldstage = 0; 
         if (id < 9) 
         {
-            level1 = 1; 
-            level2 = id + 1; 
+            world = 1; 
+            worldstage = id + 1; 
         }
         else 
         {
             // The label counts 9 stages per world, e.g. id 19 shows "3-2:".
-            level1 = Mathf.FloorToInt(id / 9) + 1; 
-            level2 = (id % 9) + 1; 
+            world = Mathf.FloorToInt(id / 9) + 1; 
+            worldstage = (id % 9) + 1; 
         }
 
 
-        string stagetxt = level1 + "-" + level2 + ":";
+        string stagetxt = world + "-" + worldstage + ":";
         GameObject.Find("/" + gameObject.name + "/toptext/stagenum").GetComponent<TextMesh>().text = stagetxt; 
 
         medal = GameObject.Find("/stageblock (" + id + ")/medal");
