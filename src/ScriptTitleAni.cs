@@ -265,8 +265,8 @@ public class ScriptTitleAni : MonoBehaviour {
 			Vector3 t=dustclouds[a].transform.position;
 			t.x+=3.4f;
 			t.y+=3;
-			float z=dustclouds[a].transform.localScale.x;
-			dustclouds[a].transform.localScale=new Vector3(z+0.01f,z+0.01f,1);
+			float scale=dustclouds[a].transform.localScale.x;
+			dustclouds[a].transform.localScale=new Vector3(scale+0.01f,scale+0.01f,1);
 			dustclouds[a].GetComponent<tk2dSprite>().color=new Color(255,255,255,dustclouds[a].GetComponent<tk2dSprite>().color.a-0.01f);
 			dustclouds[a].transform.position=t;
 		}
