@@ -469,9 +469,9 @@ public partial class ScriptInit : MonoBehaviour
 		
 		void Update ()
 		{
-				Vector3 temper = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-				temper.z = -9.65f;
-				cursor.transform.position = temper;
+				Vector3 cursorpos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+				cursorpos.z = -9.65f;
+				cursor.transform.position = cursorpos;
 				Color temp = cursor.GetComponent<tk2dSprite> ().color;
 				if (Application.loadedLevelName == "sceneplayfield") {
 						// The cursor brightness moves 0.2 per frame and reverses at 0.2 and 1.
