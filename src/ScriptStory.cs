@@ -166,7 +166,7 @@ public class ScriptStory : MonoBehaviour {
 		
 	}
 	
-	// Update is called once per frame
+	// FixedUpdate is called once per physics step
 	void FixedUpdate () {
 		
 		// All motion is in fixed steps, so speeds are per physics tick, not per rendered frame.

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Credits scroll up... moving 2 units per frame down until y reaches 86, with x and z fixed.
+/// Slides the credits down 2 units per frame until y reaches 86, with x and z fixed.
 /// </summary>
 public class ScriptVictory : MonoBehaviour {
 
