@@ -22,10 +22,6 @@ public class ScriptLevelEditClickable : MonoBehaviour
 	/// </summary>
 	private ScriptInit initscript;
 
-	public ScriptLevelEditClickable()
-	{
-	}
-
 	/// <summary>
 	/// Looks up the editor and init scripts by absolute scene path once, instead of on every click.
 	/// </summary>
@@ -57,8 +53,7 @@ public class ScriptLevelEditClickable : MonoBehaviour
 	{
 		// The same id drives both switches below, so an id handled in the first one falls through
 		// to the second and matches nothing there.
-		string str = this.id;
-		switch (str)
+		switch (this.id)
 		{
 			case "txtbuttonleft":
 			{
@@ -108,7 +103,7 @@ public class ScriptLevelEditClickable : MonoBehaviour
 		// Each stamp case names the art with stampset, then the footprint with stampcollider. The
 		// number is the layer the stamp goes to, and that argument, not the l1/l2 prefix of the
 		// id, decides the layer.
-		switch (str)
+		switch (this.id)
 		{
 			case "uifaq":
 			{
@@ -4577,8 +4572,7 @@ public class ScriptLevelEditClickable : MonoBehaviour
 	/// </summary>
 	private void OnMouseExit()
 	{
-		string str = this.id;
-		switch (str)
+		switch (this.id)
 		{
 			case "txtbuttonleft":
 			case "txtbuttonright":
@@ -4607,8 +4601,7 @@ public class ScriptLevelEditClickable : MonoBehaviour
 	private void OnMouseOver()
 	{
 		string str = string.Empty;
-		string str1 = this.id;
-		switch (str1)
+		switch (this.id)
 		{
 			// Info-page buttons highlight before the guard, so they react while the overlay is
 			// open.
@@ -4624,7 +4617,7 @@ public class ScriptLevelEditClickable : MonoBehaviour
 		{
 			return;
 		}
-		switch (str1)
+		switch (this.id)
 		{
 			case "l0":
 			{
@@ -4710,10 +4703,8 @@ public class ScriptLevelEditClickable : MonoBehaviour
 			case "uifaq":
 			{
 				str = "CLICK TO REVIEW INSTRUCTIONS\n";
-				string str2 = str;
-				str = string.Concat(str2, "arrow keys - scroll camera\nR key - horizontal flip\nZ key - undo\nEnter key == Left Click\nWASD - L2 pixel adjustment\nESC - quit");
-				string str3 = str;
-				str = string.Concat(str3, "\n+- keys - zoom\nQWAS - L1 block selection adjustment");
+				str += "arrow keys - scroll camera\nR key - horizontal flip\nZ key - undo\nEnter key == Left Click\nWASD - L2 pixel adjustment\nESC - quit";
+				str += "\n+- keys - zoom\nQWAS - L1 block selection adjustment";
 				break;
 			}
 			case "l1border":
@@ -4732,7 +4723,7 @@ public class ScriptLevelEditClickable : MonoBehaviour
 			case "l2terrain":
 			case "l2farm":
 			case "l2houses":
-			case "l2egypl2egyt":
+			case "l2egypt":
 			case "l2vehicles":
 			case "l2airport":
 			case "l2military":
