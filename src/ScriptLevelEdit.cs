@@ -1018,10 +1018,8 @@ public class ScriptLevelEdit : MonoBehaviour
 				int num = -1;
 				string sname = string.Empty;
 				bool l1exemptbool = false;
-                string cname = string.Empty;
 				maxadjust();
 				foreach(Vector2 tmp in selectedtiles) {
-                    cname = string.Empty;
 					if (tileflip) { checkforflips(tmp);	}
 					tempapprox = findtileat(tmp);
 					if (tempapprox.x > -1) {
@@ -2209,7 +2207,6 @@ public class ScriptLevelEdit : MonoBehaviour
         }
         
         int p = 0;
-        int c = 0;
         for (p=0;p<batchers.Length;p++) {
 			foreach (tk2dBatchedSprite child in batchers[p].batchedSprites) {
                 if (child.spriteId == oldbgid) {
@@ -2255,7 +2252,6 @@ public class ScriptLevelEdit : MonoBehaviour
 		float oldzoom = zoom;
 			int loop2 = 0;
 			int c = 0;
-			int blocks = 0;
 			zoomlevel(1);
 			string line = string.Empty;
 			string scalex = string.Empty;
@@ -2338,8 +2334,7 @@ public class ScriptLevelEdit : MonoBehaviour
         scalex = Mathf.Round(scalex);
         string shortscalex = "01";
         Debug.Log("undo "+adddel+" "+id);
-        int t1,t2,t3,t4;
-        t1 = t2 = t3 = t4 = 0;
+        int t1 = 0;
         if (scalex < 0) {
             shortscalex = "-1";
         }
@@ -2881,7 +2876,6 @@ public class ScriptLevelEdit : MonoBehaviour
 	
 	void buildtilemap() {
 		int spriteloop = 0;
-		int loop = 0;
 		int lenpoint = 0;
 		int xloc = 8; 
 		int yloc = 1280;
