@@ -199,8 +199,8 @@ public class ScriptLevelEdit : MonoBehaviour
 
 	void OnGUI() {
 	
-		GUIStyle b = GUI.skin.GetStyle("textarea");
-        b.fontSize = 20;
+		GUIStyle textareastyle = GUI.skin.GetStyle("textarea");
+        textareastyle.fontSize = 20;
 	
 		if (guiactive == "save as") {
 			if (saveload == string.Empty) {
@@ -431,11 +431,11 @@ public class ScriptLevelEdit : MonoBehaviour
 				    stamp.transform.position = approx;
                 }
 				
-				int stampcollcge = stampcolletion;
+				int baselvl = stampcolletion;
 				if (erasermode) {
-					stampcollcge = 3;
+					baselvl = 3;
 				}
-				newz = getposz(approx.x,approx.y,stampcollcge,currentcid,stamp.transform.localScale.x);
+				newz = getposz(approx.x,approx.y,baselvl,currentcid,stamp.transform.localScale.x);
 					
                 newpos = new Vector3(stamp.transform.position.x, stamp.transform.position.y, newz);
                 shadow.transform.position = new Vector3(newpos.x,newpos.y,-1.01f);                
@@ -530,13 +530,13 @@ public class ScriptLevelEdit : MonoBehaviour
         l = (int.Parse(tl) - 1) / 2f;
 		w = (int.Parse(tw) - 1) / 2f;
 
-        float origw = l;
+        float origl = l;
 		
 		
 		// A mirrored sprite swaps length and width.
 		if (scalex < 0) {
 			l = w;
-			w = origw;
+			w = origl;
 		}
 		
         posr.x = posr.x - (l*8);
@@ -616,7 +616,7 @@ public class ScriptLevelEdit : MonoBehaviour
         
         string stampname = "blank";
 
-        bool found1 = false;
+        bool isexempt = false;
         
 
         // Overwrite mode ignores the current tile, so exempt tiles get blanked too.
@@ -629,7 +629,7 @@ public class ScriptLevelEdit : MonoBehaviour
         // stamp that is itself exempt blanks with "blankroad" instead of "blank".
         for (int i=0;i<l1exempt.Length;i++) {
             int tmp = l1exempt[i];
-            if (currentspriteid == tmp && newspriteid != 218 && newspriteid != 219) { found1 = true; }
+            if (currentspriteid == tmp && newspriteid != 218 && newspriteid != 219) { isexempt = true; }
             if (newspriteid == tmp) { 
                 stampname = "blankroad";
             }	
@@ -637,7 +637,7 @@ public class ScriptLevelEdit : MonoBehaviour
         
 
 
-        if (found1) { return; }
+        if (isexempt) { return; }
         // The old sprite is recorded before the change so undo can restore it.
         addtoundotiles (pos);
         batchers[Mathf.RoundToInt(pos.x)].batchedSprites[Mathf.RoundToInt(pos.y)].spriteId = spriteCollection.GetSpriteIdByName(stampname);            
@@ -1015,7 +1015,7 @@ public class ScriptLevelEdit : MonoBehaviour
 				}
 				selectedpos = new Vector2(-1,-1);
 			
-				int num = -1;
+				int currentspriteid = -1;
 				string sname = string.Empty;
 				bool l1exemptbool = false;
 				maxadjust();
@@ -1024,18 +1024,18 @@ public class ScriptLevelEdit : MonoBehaviour
 					tempapprox = findtileat(tmp);
 					if (tempapprox.x > -1) {
 						addtoundotiles(tempapprox);
-						num = batchers[Mathf.RoundToInt(tempapprox.x)].batchedSprites[Mathf.RoundToInt(tempapprox.y)].spriteId;   
+						currentspriteid = batchers[Mathf.RoundToInt(tempapprox.x)].batchedSprites[Mathf.RoundToInt(tempapprox.y)].spriteId;   
 						sname = batchers[Mathf.RoundToInt(tempapprox.x)].batchedSprites[Mathf.RoundToInt(tempapprox.y)].GetSpriteDefinition().name;
 						l1exemptbool = false;
 						
 						if (overwrite) { 
-							num = -1;
+							currentspriteid = -1;
                             sname = string.Empty;
 						}
 						
 						if (tempapprox.x > -1) {
                             foreach(int exempt in l1exempt) {
-                                if (num == exempt) { l1exemptbool = true; }
+                                if (currentspriteid == exempt) { l1exemptbool = true; }
                             }
                             // Exempt tiles such as roads or borders keep their sprite unless
                             // overwrite is on, but they are still un-highlighted.
@@ -2083,11 +2083,11 @@ public class ScriptLevelEdit : MonoBehaviour
 		string tposx = string.Empty;
 		string tposy = string.Empty;
 		string tcolliderid = string.Empty;
-        string cid = string.Empty;
+        string character = string.Empty;
 
         foreach (char c in text) {
-            cid = c + string.Empty;
-            if (cid != "," && cid != "{" && cid != "}") {
+            character = c + string.Empty;
+            if (character != "," && character != "{" && character != "}") {
                 switch (phase) {
                 // Text before the first "{" is the background code. The tile map is rebuilt with
                 // that background, once per character read.
@@ -2101,7 +2101,7 @@ public class ScriptLevelEdit : MonoBehaviour
                 case "layer":
                     // The layer field keeps only its last character, so layers must be one
                     // character: "x" or a digit.
-                    tlayer = cid;
+                    tlayer = character;
                     break;
                 case "id":
                     tid += (c);
@@ -2117,7 +2117,7 @@ public class ScriptLevelEdit : MonoBehaviour
                     break;
                 }
             }
-            switch (cid) {
+            switch (character) {
                 case "{":
                     phase = "layer";
                     tlayer = string.Empty;
@@ -2401,8 +2401,8 @@ public class ScriptLevelEdit : MonoBehaviour
                 undoloc = undolist.Count -1 ;
                 return;
         }
-        int t1,t2,t3,t4,t5;
-        t1 = t2 = t3 = t4 = t5 = 0;
+        int t1,quad,spriteindex,tilescalex,tileid;
+        t1 = quad = spriteindex = tilescalex = tileid = 0;
         if (undolist[undoloc].bgchange) {
             // Stops setbg from recording the undo of an undo.
             bgundoexempt = true;
@@ -2426,13 +2426,13 @@ public class ScriptLevelEdit : MonoBehaviour
 				}
         } else if (undolist[undoloc].bg == "tiles" && undolist[undoloc].adddel == "add") {
             for (t1=0;t1<undolist[undoloc].tilescalex.Count;t1++) {
-                t2 = Mathf.RoundToInt(undolist[undoloc].tileloc[t1].x);
-                t3 = Mathf.RoundToInt(undolist[undoloc].tileloc[t1].y);
-                t4 = undolist[undoloc].tilescalex[t1];
-                t5 = undolist[undoloc].tileid[t1];
-                batchers[t2].batchedSprites[t3].baseScale = new Vector3(t4,1,1);
-                batchers[t2].batchedSprites[t3].spriteId = t5;
-                quadupdates[t2] = true;
+                quad = Mathf.RoundToInt(undolist[undoloc].tileloc[t1].x);
+                spriteindex = Mathf.RoundToInt(undolist[undoloc].tileloc[t1].y);
+                tilescalex = undolist[undoloc].tilescalex[t1];
+                tileid = undolist[undoloc].tileid[t1];
+                batchers[quad].batchedSprites[spriteindex].baseScale = new Vector3(tilescalex,1,1);
+                batchers[quad].batchedSprites[spriteindex].spriteId = tileid;
+                quadupdates[quad] = true;
             }
         }
         Debug.Log ("restored undoloc: " + undoloc);
@@ -2646,24 +2646,24 @@ public class ScriptLevelEdit : MonoBehaviour
     }
 
 	public void resetgroups() {		
-		GameObject tempstuff;
+		GameObject group;
 		int loop = 0;
 		int loop2 = 0;
 		for (loop2=0;loop2<=3;loop2++) {
-			tempstuff = GameObject.Find("/uiholder/uilayer"+loop2+"holder/group1");
+			group = GameObject.Find("/uiholder/uilayer"+loop2+"holder/group1");
 			if (loop2 != layer) {
-				if (tempstuff != null) {
-					tempstuff.transform.position = new Vector3(levelholder.position.x + 500/zoom,levelholder.position.y,-9);
+				if (group != null) {
+					group.transform.position = new Vector3(levelholder.position.x + 500/zoom,levelholder.position.y,-9);
 				}
 			} else {
-				if (tempstuff != null) {
-					tempstuff.transform.position = new Vector3(levelholder.position.x + 250/zoom,levelholder.position.y,-9);
+				if (group != null) {
+					group.transform.position = new Vector3(levelholder.position.x + 250/zoom,levelholder.position.y,-9);
 				}
 			}
 			for (loop=2;loop<22;loop++) {              
-				tempstuff = GameObject.Find("/uiholder/uilayer"+loop2+"holder/group"+loop);
-				if (tempstuff != null) {                    
-					tempstuff.transform.position = new Vector3(levelholder.position.x + 500/zoom,levelholder.position.y,-9);
+				group = GameObject.Find("/uiholder/uilayer"+loop2+"holder/group"+loop);
+				if (group != null) {                    
+					group.transform.position = new Vector3(levelholder.position.x + 500/zoom,levelholder.position.y,-9);
 				}
 			}
 		}
@@ -2886,13 +2886,13 @@ public class ScriptLevelEdit : MonoBehaviour
 			spriteloop = 0;
 			xloc = 8;
 			yloc = 0;
-			GameObject newbutton;
+			GameObject newquad;
 			tk2dBatchedSprite newsprite;
 			int newposx = 0;
 			int newposy = 0;
 			
-			newbutton = new GameObject();
-			batchers[lenpoint]= newbutton.AddComponent<tk2dStaticSpriteBatcher>();
+			newquad = new GameObject();
+			batchers[lenpoint]= newquad.AddComponent<tk2dStaticSpriteBatcher>();
 			
 			// The 25 quads form a 5x5 grid, each 1280 wide and 720 high. The index is
 			// row*5+column, so quad 7 sits at (2560,720).
@@ -2909,8 +2909,8 @@ public class ScriptLevelEdit : MonoBehaviour
 				case 15: case 16: case 17: case 18: case 19: newposy = 2160; break;				
 				case 20: case 21: case 22: case 23: case 24: newposy = 2880; break;				
 			}
-			newbutton.transform.position = new Vector3(newposx, newposy, 0);
-			newbutton.name = "tilequad0"+lenpoint;
+			newquad.transform.position = new Vector3(newposx, newposy, 0);
+			newquad.name = "tilequad0"+lenpoint;
 			
 			// Each quad holds 80 sprites per row-pair line times 180 half-rows: (1280/16)*(720/4)
 			// = 80*180 = 14400 slots. Rows alternate between x starting at 8 and x starting at 16,
