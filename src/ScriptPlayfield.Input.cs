@@ -138,7 +138,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					initscript.playsound("sfx_dinoball-special-roar",true,false);
 					initscript.playsound("sfx_dinoball-special-shoots-out-fireballs",true,false);
 					specialtimer = 240;	
-					var vvv = 200.0f;
+					var fireballspeed = 200.0f;
 					dinospecialspawns = 2 + Mathf.FloorToInt(spabilityupgrades/2);
 					// The loop counts down to 0 inclusive, so dinospecialspawns + 1 projectiles
 					// are activated. For example, 2 spawns activate indices 0 to 2.
@@ -155,49 +155,49 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					// the projectiles' previous vel unchanged.
 					switch(dinospecialspawns) {
 						case 2:
-						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(0,vvv);
-						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,-vvv);
-						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,-vvv);
+						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(0,fireballspeed);
+						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,-fireballspeed);
+						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,-fireballspeed);
 						break;
 						case 3:
-						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,vvv);
-						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,vvv);
-						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,-vvv);
-						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,-vvv);
+						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,fireballspeed);
+						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,fireballspeed);
+						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,-fireballspeed);
+						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,-fireballspeed);
 						break;
 						case 4:
-						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(0,vvv);
-						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,vvv);
-						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,vvv);
-						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,-vvv);
-						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,-vvv);
+						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(0,fireballspeed);
+						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,fireballspeed);
+						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,fireballspeed);
+						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,-fireballspeed);
+						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,-fireballspeed);
 						break;
 						case 5:
-						dinospecials[5].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,0);
-						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,0);
-						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,vvv);
-						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,vvv);
-						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,-vvv);
-						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,-vvv);
+						dinospecials[5].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,0);
+						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,0);
+						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,fireballspeed);
+						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,fireballspeed);
+						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,-fireballspeed);
+						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,-fireballspeed);
 						break;
 						case 6:
-						dinospecials[6].GetComponent<ScriptSpecial>().vel = new Vector2(0,vvv);
-						dinospecials[5].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,0);
-						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,0);
-						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,vvv);
-						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,vvv);
-						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,-vvv);
-						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,-vvv);
+						dinospecials[6].GetComponent<ScriptSpecial>().vel = new Vector2(0,fireballspeed);
+						dinospecials[5].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,0);
+						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,0);
+						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,fireballspeed);
+						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,fireballspeed);
+						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,-fireballspeed);
+						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,-fireballspeed);
 						break;
 						case 7:
-						dinospecials[7].GetComponent<ScriptSpecial>().vel = new Vector2(0,-vvv);
-						dinospecials[6].GetComponent<ScriptSpecial>().vel = new Vector2(0,vvv);
-						dinospecials[5].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,0);
-						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,0);
-						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,vvv);
-						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,vvv);
-						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(vvv,-vvv);
-						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-vvv,-vvv);
+						dinospecials[7].GetComponent<ScriptSpecial>().vel = new Vector2(0,-fireballspeed);
+						dinospecials[6].GetComponent<ScriptSpecial>().vel = new Vector2(0,fireballspeed);
+						dinospecials[5].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,0);
+						dinospecials[4].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,0);
+						dinospecials[3].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,fireballspeed);
+						dinospecials[2].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,fireballspeed);
+						dinospecials[1].GetComponent<ScriptSpecial>().vel = new Vector2(fireballspeed,-fireballspeed);
+						dinospecials[0].GetComponent<ScriptSpecial>().vel = new Vector2(-fireballspeed,-fireballspeed);
 						break;
 					}
 					break;
@@ -222,8 +222,8 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					lastimpact = new Vector2(ball.transform.position.x,ball.transform.position.y);
 					firstactivation = true;
 					ball.GetComponent<CircleCollider2D>().enabled = true;
-					foreach (tk2dClippedSprite or in starttiles) {
-						or.gameObject.GetComponent<MeshRenderer>().enabled=false;
+					foreach (tk2dClippedSprite starttile in starttiles) {
+						starttile.gameObject.GetComponent<MeshRenderer>().enabled=false;
 					}
 					// The "shots available" line is removed from the goal text and from its four
 					// shadow copies, so all five stay identical.
@@ -270,13 +270,13 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					// later used to choose the release speed.
 					preaimvel = v2;
 					ball.GetComponent<Rigidbody2D>().drag = 0;
-					var ctf = 0.0f;
+					var ratio = 0.0f;
 					// The velocity is scaled so the larger axis becomes ±30 and the other keeps
 					// its ratio, with a nonzero small axis held at a magnitude of at least 1. For
 					// example, (300,-100) becomes (30,-10), and a ball at rest gets (0,30).
 					if (Mathf.Abs(v2.x)>Mathf.Abs(v2.y)) {
 						preaimmax = Mathf.Abs(v2.x);
-						ctf=Mathf.Abs(v2.y)/Mathf.Abs(v2.x);
+						ratio=Mathf.Abs(v2.y)/Mathf.Abs(v2.x);
 						if (v2.x<0) {
 							v2.x=-30;
 						}
@@ -284,13 +284,13 @@ public partial class ScriptPlayfield : MonoBehaviour {
 							v2.x=30;
 						}
 						if (v2.y<0) {
-							v2.y=-30*ctf;
+							v2.y=-30*ratio;
 							if (v2.y>-1&&v2.y<0) {
 								v2.y=-1;
 							}
 						}
 						else {
-							v2.y=30*ctf;
+							v2.y=30*ratio;
 							if (v2.y<1&&v2.y>0) {
 								v2.y=1;
 							}
@@ -298,7 +298,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					}
 					else {
 						preaimmax = Mathf.Abs(v2.y);
-						ctf=v2.y==0?0:Mathf.Abs(v2.x)/Mathf.Abs(v2.y);
+						ratio=v2.y==0?0:Mathf.Abs(v2.x)/Mathf.Abs(v2.y);
 						if (v2.y<0) {
 							v2.y=-30;
 						}
@@ -306,13 +306,13 @@ public partial class ScriptPlayfield : MonoBehaviour {
 							v2.y=30;
 						}
 						if (v2.x<0) {
-							v2.x=-30*ctf;
+							v2.x=-30*ratio;
 							if (v2.x>-1&&v2.x<0) {
 								v2.x=-1;
 							}
 						}
 						else {
-							v2.x=30*ctf;
+							v2.x=30*ratio;
 							if (v2.x<1&&v2.x>0) {
 								v2.x=1;
 							}
@@ -455,17 +455,17 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			if (aimtimer==0) {
 				// Each release costs 10% of maximum energy.
 				energy-=((maxenergy)*0.1f);
-				var tf = ball.GetComponent<Rigidbody2D>().velocity.x*20+ball.GetComponent<Rigidbody2D>().velocity.y*20;
+				float releasespeed;
 				// The release speed is the larger of maxspeed and the speed before the aim, plus
 				// 150. For example, maxspeed 400 and preaimmax 300 give 550.
 				if(maxspeed<preaimmax) {
-					tf=preaimmax+150;
+					releasespeed=preaimmax+150;
 				}
 				else {
-					tf=maxspeed+150;
+					releasespeed=maxspeed+150;
 				}
-				var vvv = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				ball.GetComponent<Rigidbody2D>().velocity = ratiotopoint(new Vector2(vvv.x,vvv.y),new Vector2(ball.transform.position.x,ball.transform.position.y),tf);
+				var mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				ball.GetComponent<Rigidbody2D>().velocity = ratiotopoint(new Vector2(mousepos.x,mousepos.y),new Vector2(ball.transform.position.x,ball.transform.position.y),releasespeed);
 				arrowline.GetComponent<MeshRenderer>().enabled = false;
 				arrowlineend.GetComponent<MeshRenderer>().enabled=false;
 				Debug.Log("released at "+ball.GetComponent<Rigidbody2D>().velocity);
@@ -511,29 +511,29 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			// maximum.
 			energy = maxenergy*(shotpower/100.0f);
 			fxtov3(ball.transform.position,"flick",-0.0001f);
-			var s = handy.GetComponent<tk2dSprite>().GetCurrentSpriteDef().name;
-			s=s.Replace("1","2");
-			handy.GetComponent<tk2dSprite>().SetSprite(s);
-			Vector3 v2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			var abt = 1;
-			var bft = 1;
-			// The larger axis toward the mouse gets the full speed huf, and the other axis gets
-			// huf divided by the ratio. For example, with huf 400 and a gap of 200 by 100, the
-			// ratio is 2 and the velocity is (400,200), with signs taken from where the mouse is.
-			var huf = maxspeed*(shotpower/100.0f);
-			if (v2.x<ball.transform.position.x) {
-				abt=-1;
+			var handsprite = handy.GetComponent<tk2dSprite>().GetCurrentSpriteDef().name;
+			handsprite=handsprite.Replace("1","2");
+			handy.GetComponent<tk2dSprite>().SetSprite(handsprite);
+			Vector3 mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			var xdir = 1;
+			var ydir = 1;
+			// The larger axis toward the mouse gets the full launchspeed, and the other axis gets
+			// launchspeed divided by the ratio. For example, with launchspeed 400 and a gap of
+			// 200 by 100, the ratio is 2 and the velocity is (400,200), signs taken from the mouse.
+			var launchspeed = maxspeed*(shotpower/100.0f);
+			if (mousepos.x<ball.transform.position.x) {
+				xdir=-1;
 			}
-			if (v2.y<ball.transform.position.y) {
-				bft=-1;
+			if (mousepos.y<ball.transform.position.y) {
+				ydir=-1;
 			}
-			if (Mathf.Abs(ball.transform.position.x-v2.x)>=Mathf.Abs(ball.transform.position.y-v2.y)) {
-				var ctf = Mathf.Abs(ball.transform.position.x-v2.x)/Mathf.Abs(ball.transform.position.y-v2.y);
-				ball.GetComponent<Rigidbody2D>().velocity = new Vector2(huf*abt,huf/ctf*bft);
+			if (Mathf.Abs(ball.transform.position.x-mousepos.x)>=Mathf.Abs(ball.transform.position.y-mousepos.y)) {
+				var ratio = Mathf.Abs(ball.transform.position.x-mousepos.x)/Mathf.Abs(ball.transform.position.y-mousepos.y);
+				ball.GetComponent<Rigidbody2D>().velocity = new Vector2(launchspeed*xdir,launchspeed/ratio*ydir);
 			}
 			else {
-				var ctf = Mathf.Abs(ball.transform.position.y-v2.y)/Mathf.Abs(ball.transform.position.x-v2.x);
-				ball.GetComponent<Rigidbody2D>().velocity = new Vector2(huf/ctf*abt,huf*bft);
+				var ratio = Mathf.Abs(ball.transform.position.y-mousepos.y)/Mathf.Abs(ball.transform.position.x-mousepos.x);
+				ball.GetComponent<Rigidbody2D>().velocity = new Vector2(launchspeed/ratio*xdir,launchspeed*ydir);
 			}
 			// Targets are checked only after the first shot of round one. Round one ends when no
 			// target requirement remains.
@@ -544,7 +544,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 				}
 			}
 			shots++;
-			startingratio = huf;
+			startingratio = launchspeed;
 			buoyancyratio = (startingratio * (1 - buoyancyratio));
 			ball.GetComponent<ScriptBall>().activated = true;
 			ball.GetComponent<ScriptBall>().lowspeed = false;
