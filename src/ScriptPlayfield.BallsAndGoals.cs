@@ -12,7 +12,7 @@ if ( newball == string.Empty ){newball = ball.GetComponent<ScriptBall>().type;}
 string greyr = "gamehud_selector_greyrhino";
 string greyd = "gamehud_selector_greydino";
 string greys = "gamehud_selector_greyshark";
-bool forward = false;
+bool backward = false;
 //tell if rhino is not purchased
 if (!ScriptInit.rhinounlocked){greyr = "gamehud_selector_lockedball";}
 //tell if dino is not purchased
@@ -55,9 +55,9 @@ case "sharkball":
 }else if( newball == "left" ){
 if (ball.GetComponent<ScriptBall>().activated == true)
 {return;}
-// "left" sets forward, which switches the locked-ball skipping below to step backwards through the
+// "left" sets backward, which switches the locked-ball skipping below to step backwards through the
 // cycle.
-forward = true;
+backward = true;
 switch(ball.GetComponent<ScriptBall>().type){
 case "cheetah":
 	ballselect1.GetComponent<tk2dSprite>().SetSprite("gamehud_selector_greydino");
@@ -87,7 +87,7 @@ case "rhinoball":
 }
 }
 //skip locked balls based on direction
-if (forward == false){
+if (backward == false){
 	// Going right, any locked ball wraps straight to cheetah, which is always reachable.
 	if ( newball == "rhinoball" && !ScriptInit.rhinounlocked ){newball = "cheetah";}
 	if ( newball == "dinoball4-" && !ScriptInit.dinounlocked ){newball = "cheetah";}
@@ -207,7 +207,6 @@ ScriptInit.ball = newball;
 /// </summary>
 public Vector2 ratiotopoint(Vector2 point1, Vector2 point2, float primespeed){
 	float newratio;
-	bool isline1 = true;
 	int horiz = 1;
 	int vert = 1;
 	Vector2 newvel = Vector2.zero;
@@ -218,7 +217,6 @@ public Vector2 ratiotopoint(Vector2 point1, Vector2 point2, float primespeed){
 		newvel =  new Vector2(primespeed*horiz, (primespeed/newratio)*vert );
 	}else{
 		newratio = Mathf.Abs(point2.y-point1.y) / Mathf.Abs(point2.x-point1.x);
-		isline1 = false;
 		newvel = new Vector2( (primespeed/newratio)*horiz, primespeed*vert );
 	}
 return newvel;
@@ -302,7 +300,6 @@ switch (sharkspecialspawns){
 		break;
 }
 Vector3 newpos = ball.transform.position;
-Vector2 thevel = ball.GetComponent<Rigidbody2D>().velocity;
 newpos.y +=15;
 // Hit radius and lifetime grow with spabilityupgrades. Example: 2 upgrades give radius 15.5 and
 // tmr 320.
@@ -350,14 +347,14 @@ switch(fireswitch){
 	case "rclick": fireswitch = "right click";break;
 }
 for(x = 0;x < 5; x+=1){
-string specialtxt ="";
+string readytxt ="";
 	// Only the first text mesh gets the yellow colour markup; the others stay plain.
 	if (x == 0){
-		specialtxt = "ready! <color=yellow>("+fireswitch+")</color>";
+		readytxt = "ready! <color=yellow>("+fireswitch+")</color>";
 	}else{
-		specialtxt = "ready! ("+fireswitch+")";
+		readytxt = "ready! ("+fireswitch+")";
 	}
-	GameObject.Find("/hudholder/topbar/specialready/specialtxt ("+x+")").GetComponent<TextMesh>().text = specialtxt;
+	GameObject.Find("/hudholder/topbar/specialready/specialtxt ("+x+")").GetComponent<TextMesh>().text = readytxt;
 }//set up different controls
 }
 public void removeprompt(){
@@ -599,41 +596,41 @@ void finalloading ( ){
 	break;
 	}	
 
-	// The leading spaces line the percent up with the "minimum destruction:" label in str2.
-	string str1 = "         "+mindestruction+"%\n"+remainingshots;
-	string str2 = "- victory conditions -\nminimum destruction:\nshots available:";
+	// The leading spaces line the percent up with the "minimum destruction:" label in conditiontxt.
+	string conditionnum = "         "+mindestruction+"%\n"+remainingshots;
+	string conditiontxt = "- victory conditions -\nminimum destruction:\nshots available:";
 	// Example: "destroy operahouse on first turn" becomes "operahouse first turn".
 	targetreq = tmptargetname.Replace(" on first turn"," first turn");
 	targetreq = targetreq.Replace("destroy ","");
 	if ( tmptargetname != "" ){
-		str2+="\n"+tmptargetname;
+		conditiontxt+="\n"+tmptargetname;
 	}
 	if (droptargetreq == true){
-		str2+="\nhit all drop targets";
+		conditiontxt+="\nhit all drop targets";
 	}
 
 	// Boss stages replace both texts, so the percent, target and drop-target lines are not shown.
 	if ( bossstate > 0){
 	//change victory conditions to boss
-	str1 = "\n"+remainingshots;
-	str2 = "- victory conditions -\ndefeat the boss!\nshots available:";
+	conditionnum = "\n"+remainingshots;
+	conditiontxt = "- victory conditions -\ndefeat the boss!\nshots available:";
 	if ( ScriptInit.stage == 18 ){
-		str2+="\ndestroy the ziggurat";
+		conditiontxt+="\ndestroy the ziggurat";
 	}//reise boss desc
   }//end conditions check for boss
 
 	// The main text and its four shadow copies all get the same string.
-	GameObject.Find("/hudholder/victoryconditionholder/maintxt").GetComponent<TextMesh>().text = str2;
-	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (0)").GetComponent<TextMesh>().text = str2;
-	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (1)").GetComponent<TextMesh>().text = str2;
-	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (2)").GetComponent<TextMesh>().text = str2;
-	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (3)").GetComponent<TextMesh>().text = str2;
-	GameObject.Find("/hudholder/victoryconditionpercentholder/maintxt").GetComponent<TextMesh>().text = str1;
-	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (0)").GetComponent<TextMesh>().text = str1;
-	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (1)").GetComponent<TextMesh>().text = str1;
-	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (2)").GetComponent<TextMesh>().text = str1;
-	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (3)").GetComponent<TextMesh>().text = str1;
-	GameObject.Find("/Pause").GetComponent<ScriptPause>().updateoptionscreen(str2,str1);
+	GameObject.Find("/hudholder/victoryconditionholder/maintxt").GetComponent<TextMesh>().text = conditiontxt;
+	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (0)").GetComponent<TextMesh>().text = conditiontxt;
+	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (1)").GetComponent<TextMesh>().text = conditiontxt;
+	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (2)").GetComponent<TextMesh>().text = conditiontxt;
+	GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (3)").GetComponent<TextMesh>().text = conditiontxt;
+	GameObject.Find("/hudholder/victoryconditionpercentholder/maintxt").GetComponent<TextMesh>().text = conditionnum;
+	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (0)").GetComponent<TextMesh>().text = conditionnum;
+	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (1)").GetComponent<TextMesh>().text = conditionnum;
+	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (2)").GetComponent<TextMesh>().text = conditionnum;
+	GameObject.Find("/hudholder/victoryconditionpercentholder/shadowtxt (3)").GetComponent<TextMesh>().text = conditionnum;
+	GameObject.Find("/Pause").GetComponent<ScriptPause>().updateoptionscreen(conditiontxt,conditionnum);
 
 	//add targets to pool
 	int x = 0;
