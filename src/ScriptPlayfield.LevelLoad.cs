@@ -9,10 +9,9 @@ public partial class ScriptPlayfield : MonoBehaviour
 	{
 		Vector3 target = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
-		float baseangle = 0;
+		float ratio = 0;
 		Vector2 tposition;
 
-		bool leftup = true;
 		int xmodifier = 1;		
 		int ymodifier = 1;
 		if (target.x < ball.transform.position.x) xmodifier = -1;
@@ -23,14 +22,13 @@ public partial class ScriptPlayfield : MonoBehaviour
 		// from xmodifier and ymodifier.
 		if (Mathf.Abs(ball.transform.position.x - target.x) >= Mathf.Abs(ball.transform.position.y - target.y))
 		{
-			baseangle = Mathf.Abs((ball.transform.position.x - target.x)) / Mathf.Abs((ball.transform.position.y - target.y));
-			tposition = new Vector2(maxspeed * xmodifier,(maxspeed /baseangle) * ymodifier);
+			ratio = Mathf.Abs((ball.transform.position.x - target.x)) / Mathf.Abs((ball.transform.position.y - target.y));
+			tposition = new Vector2(maxspeed * xmodifier,(maxspeed /ratio) * ymodifier);
 		}
 		else
 		{
-			baseangle = Mathf.Abs((ball.transform.position.y - target.y)) / Mathf.Abs((ball.transform.position.x - target.x));
-			leftup = false;
-			tposition = new Vector2((maxspeed/baseangle) * xmodifier,maxspeed*ymodifier);
+			ratio = Mathf.Abs((ball.transform.position.y - target.y)) / Mathf.Abs((ball.transform.position.x - target.x));
+			tposition = new Vector2((maxspeed/ratio) * xmodifier,maxspeed*ymodifier);
 		}
 		// asratio equals |dx|/|dy| of the cursor offset. For example, dx=70 and dy=10 give 7,
 		// which is above 3.5, so the aim counts as purely horizontal. 0.285 is about 1/3.5, the
@@ -664,11 +662,6 @@ public partial class ScriptPlayfield : MonoBehaviour
 							bordertile tbordertile = new bordertile();
 							tbordertile.x = Mathf.RoundToInt(batchers[int.Parse(tid)].batchedSprites[int.Parse(tposx)].relativeMatrix.m03);
 							tbordertile.y = Mathf.RoundToInt(batchers[int.Parse(tid)].batchedSprites[int.Parse(tposx)].relativeMatrix.m13);
-							// Sprite index to lattice position: 80 tiles per row, 16 units apart,
-							// rows 4 units apart, with even rows shifted 8 to the left.
-							int tbx = Mathf.FloorToInt(int.Parse(tposx) % 80) * 16;
-							int tby = Mathf.FloorToInt(int.Parse(tposx) / 80) * 4;
-							if (tby % 8 == 0) tbx-=8;
 							tbordertile.x += Mathf.RoundToInt(batchers[int.Parse(tid)].transform.position.x);
 							tbordertile.y += Mathf.RoundToInt(batchers[int.Parse(tid)].transform.position.y);
 							if (tbordertile.x - 8 < westmost || westmost==-1) westmost = tbordertile.x-8;
@@ -706,12 +699,12 @@ public partial class ScriptPlayfield : MonoBehaviour
 					// For stamp records, the last two characters of colid are a number and the
 					// rest is the stamp name. For example "1x103" splits into "1x1" and "03". The
 					// string needs at least two characters.
-					tstring = tcolid.Substring(tcolid.Length-2,2);
+					string tscalex = tcolid.Substring(tcolid.Length-2,2);
 					tcolid = tcolid.Substring(0,tcolid.Length-2);
 					
-					tposz = getposz(float.Parse(tposx),float.Parse(tposy),2,tcolid,float.Parse(tstring));
+					tposz = getposz(float.Parse(tposx),float.Parse(tposy),2,tcolid,float.Parse(tscalex));
 					
-					loadedstamps.Add(new loadedstamp(tid,int.Parse(tposx),int.Parse(tposy),tposz,int.Parse(tstring),tcolid,loadedstamps.Count));
+					loadedstamps.Add(new loadedstamp(tid,int.Parse(tposx),int.Parse(tposy),tposz,int.Parse(tscalex),tcolid,loadedstamps.Count));
 					numitems++;
 				}
 				mode = "idle";
@@ -1009,7 +1002,7 @@ public partial class ScriptPlayfield : MonoBehaviour
 			// Clones are made from the template before the template is disabled, because
 			// GameObject.Find does not locate inactive objects. The same ordering applies to
 			// /person and /colliderpool.
-			GameObject tholder = (GameObject)Instantiate(GameObject.Find("/dollartext"));
+			GameObject tholder = Instantiate(GameObject.Find("/dollartext"));
 			tholder.name = "dollartext" + i;
 			txtpool.Add(tholder);
 			tholder.transform.parent = GameObject.Find("/hudholder/dollarholder").transform;
@@ -1053,7 +1046,7 @@ public partial class ScriptPlayfield : MonoBehaviour
 		int i = 0;
 		for (i=0;i<20;i++)
 		{
-			GameObject tget = (GameObject)Instantiate(GameObject.Find("/particles"));
+			GameObject tget = Instantiate(GameObject.Find("/particles"));
 			tget.GetComponent<ParticleSystem>().startSize = 7;
 			tget.GetComponent<ParticleSystem>().enableEmission = false;
 			tget.name = "particlefountain" + i;
@@ -1062,7 +1055,7 @@ public partial class ScriptPlayfield : MonoBehaviour
 		}
 		for (i=0;i<50;i++)
 		{
-			GameObject tget = (GameObject)Instantiate(GameObject.Find("/person"));
+			GameObject tget = Instantiate(GameObject.Find("/person"));
 			tget.name = "person" + i;
 			tget.GetComponent<ScriptFluff>().setsubobject();
 			peoplepool.Add(tget);
