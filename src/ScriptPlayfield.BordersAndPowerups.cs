@@ -171,7 +171,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		bool lowright = false;
 		bool lowleft = false;
 		Vector2 targetout = Vector2.zero;
-		bool render = false;
+		bool skip = false;
 		int tiletype = -1;
 		string backstring = "1x1";
 		bool movebecausegapontop = false;
@@ -184,7 +184,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			midleft = false;
 			midright = false;
 			right = false;
-			render = false;
+			skip = false;
 			movebecausegapontop = false;
 			// Each probe is wrapped because findtileat may return -1 and the index then throws. A
 			// missing neighbour just leaves its flag false.
@@ -293,9 +293,9 @@ public partial class ScriptPlayfield : MonoBehaviour {
 				tile.type = "border1_6oclock";
 				movebecausegapontop = true;
 			}
-			// Tiles with both lower diagonals bordered are not drawn at all (render stays true).
+			// Tiles with both lower diagonals bordered are not drawn at all (skip is set).
 			if(lowleft && lowright) {
-				render = true;
+				skip = true;
 			}
 			if(midleft && right && !lowright) {
 				tile.type = "border2_12";
@@ -358,7 +358,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					edgepoints.Add(new Vector2(tile.x, tile.y + 8));
 				}catch{}
 			}
-			if(render == false) {
+			if(skip == false) {
 				backstring = "1x1b";
 				// Only tiles with positive z count toward numcakes.
 				if(tile.z > 0) {
@@ -503,7 +503,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			
 			case "6x1":
 				truepos.x += 32 * scalex;
-				truepos.y -= 4;;
+				truepos.y -= 4;
 				break;
 			
 		}
@@ -715,8 +715,8 @@ public partial class ScriptPlayfield : MonoBehaviour {
 	public void poweruptopoint(Vector3 loc, string force = "") {
 		// Spawns only when a 0-100 roll is at most 5 plus luckupgrades, about a 6% base chance. A
 		// non-empty force bypasses both the roll and the cooldown.
-		int p = Random.Range(0,101);
-		if(p > (5 + luckupgrades*1) && force == string.Empty) { return; }
+		int roll = Random.Range(0,101);
+		if(roll > (5 + luckupgrades*1) && force == string.Empty) { return; }
 		if(powerupcooldown > 0 && force == string.Empty) { return; }
 		currentpowerup++;
 		if(currentpowerup >= poweruppool.Count) { currentpowerup = 0; }
