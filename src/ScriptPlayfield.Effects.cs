@@ -89,14 +89,14 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		// one. Fire slots set 5, so they outlast about six later requests. A nukewave sets 100 and
 		// is reset to -1 when it ends. A slot at -1 is taken at once. If every slot held a large
 		// passover, this loop would keep circling until the counts ran down.
-		int frame = fxpool[currentfx].passover;
-		while (frame >= 0) {
+		int passover = fxpool[currentfx].passover;
+		while (passover >= 0) {
 			fxpool[currentfx].passover--;
 			currentfx++;
 			if (currentfx >= maxpool) {
 				currentfx = 0;
 			}
-			frame = fxpool[currentfx].passover;
+			passover = fxpool[currentfx].passover;
 		}
 
 		
@@ -261,14 +261,14 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			currentfx = 0;
 		}
 		
-		int frame = fxpool[currentfx].passover;
-		while (frame >= 0) {
+		int passover = fxpool[currentfx].passover;
+		while (passover >= 0) {
 			fxpool[currentfx].passover--;
 			currentfx++;
 			if (currentfx >= maxpool) {
 				currentfx = 0;
 			}
-			frame = fxpool[currentfx].passover;
+			passover = fxpool[currentfx].passover;
 		}
 
 		// bindid is cleared for every new effect. Only "dust" binds the slot to the collider id.
@@ -664,7 +664,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		/// sprite name there, or "err" if no tile is found.
 		/// </summary>
 		public string tilenameat(Vector2 pos){
-		Vector2 finalpos = new Vector2((float) (Mathf.RoundToInt(pos.x/8f)*8), (float) (Mathf.FloorToInt(pos.y/4)*4));
+		Vector2 finalpos = new Vector2(Mathf.RoundToInt(pos.x/8f)*8, Mathf.FloorToInt(pos.y/4)*4);
 
 		if((finalpos.x % 16 == 0 && finalpos.y % 8 == 0) || (finalpos.x % 16 != 0 && finalpos.y % 8 != 0)){
 

@@ -37,7 +37,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		int flip = 1;
 		GameObject psobj;
 		for(i = 0; i < 15; i ++){
-			psobj = (GameObject)Instantiate (sc3fab);
+			psobj = Instantiate (sc3fab);
 			psobj.GetComponent<tk2dClippedSprite>().SetSprite(spriteCollection2, "2x2_powerup" );
 			psobj.transform.parent = spritebatchers.transform;
 			poweruppool.Add(new powerupclass(psobj));
@@ -72,18 +72,18 @@ public partial class ScriptPlayfield : MonoBehaviour {
 				sprite = new tk2dBatchedSprite();
 				sprite.spriteCollection = spriteCollection3;
 				sprite.spriteId = spriteCollection3.GetSpriteIdByName(templs.name);
-				sprite.baseScale = new Vector3((float)templs.scalex,1f,1f);			
+				sprite.baseScale = new Vector3(templs.scalex,1f,1f);			
 				tilepos = Vector3.zero;
 				
 				if(templs.posz < 0){
-					tilepos = new Vector3((float)templs.posx,(float)templs.posy,-1f);	
+					tilepos = new Vector3(templs.posx,templs.posy,-1f);	
 					sprite.position = tilepos;
 					// Low and high borders fill arrays sized numborderlow and numborderhigh. Any
 					// extra border stamp throws IndexOutOfRange.
 					borderzlow.batchedSprites[loopcount] = sprite;					
 					loopcount ++;
 				}else{
-					tilepos = new Vector3((float)templs.posx,(float)templs.posy,-3f);	
+					tilepos = new Vector3(templs.posx,templs.posy,-3f);	
 					sprite.position = tilepos;
 					borderzhigh.batchedSprites[highloopcount] = sprite;
 					highloopcount ++;
@@ -106,12 +106,12 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			}else{				
 				if(templs.name.IndexOf("starttile") >=0){					
 					currentposition ++;
-					ballstart = new Vector2((float)templs.posx,(float)(templs.posy+48));					
-					startpositions.Add( new Vector2((float)templs.posx,(float)(templs.posy+48)));	
+					ballstart = new Vector2(templs.posx,templs.posy+48);					
+					startpositions.Add( new Vector2(templs.posx,templs.posy+48));	
 				}
 				totalobjects ++;
 				totaltotalobjects ++;
-				cakeobj = (GameObject)Instantiate (sc3fab);			
+				cakeobj = Instantiate (sc3fab);			
 				if(templs.name.IndexOf("border") >=0){
 					cakeobj.GetComponent<tk2dClippedSprite>().SetSprite(spriteCollection3, templs.name );
 				}else{
@@ -161,9 +161,9 @@ public partial class ScriptPlayfield : MonoBehaviour {
 				}else if (templs.name.IndexOf("lighthouse") >= 0){
 					lighthouses.Add(cakeobj);
 				}
-				cakeobj.transform.position =  new Vector3((float)templs.posx, (float)templs.posy, templs.posz);
+				cakeobj.transform.position =  new Vector3(templs.posx, templs.posy, templs.posz);
 				cakeobj.transform.parent = spritebatchers.transform;
-				cakeobj.transform.localScale = new Vector3( (float)templs.scalex,1f,1f);				
+				cakeobj.transform.localScale = new Vector3( templs.scalex,1f,1f);				
 				fxclass fx = new fxclass(cakeobj);
 				fx.type = "sc2";
 				objpool.Add(fx);		
@@ -255,7 +255,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 					sprite.spriteId = spriteCollection3.GetSpriteIdByName("edge_arm");
 					dx = Mathf.Abs(float.Parse(dx))+"";
 				}
-				sprite.position = new Vector3((float)Mathf.RoundToInt(float.Parse(dx)),(float)Mathf.FloorToInt(float.Parse(dy)),-0.99f);			
+				sprite.position = new Vector3(Mathf.RoundToInt(float.Parse(dx)),Mathf.FloorToInt(float.Parse(dy)),-0.99f);			
 				// cakebatch was sized numcakes. This throws if there are more edge entries than
 				// that.
 				cakebatch.batchedSprites[cakeloopcount] = sprite;				
@@ -284,8 +284,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		subcollider.transform.parent = cover.transform;		
 		ScriptCollider script;
 		GameObject colliderholder = GameObject.Find("/colliderholder");
-		GameObject pool = GameObject.Find("/colliderpool");
-		BoxCollider2D box = new BoxCollider2D();
+		BoxCollider2D box;
 		// The collider template is looked up as "colliderbox" + colliderid under /colliderpool. If
 		// no such object exists, Find returns null and GetComponent throws.
 		BoxCollider2D poolbox = GameObject.Find("/colliderpool/colliderbox" + stamp.colliderid).GetComponent<BoxCollider2D>();
@@ -329,7 +328,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		}
 		// basepos stores x already multiplied by scalex, so flipped pieces get a negative
 		// basepos.x. swapcollider uses that sign to detect a flip.
-		script.basepos = new Vector2((float)((stamp.posx-xoffset) * stamp.scalex), (float)(stamp.posy));
+		script.basepos = new Vector2((stamp.posx-xoffset) * stamp.scalex, stamp.posy);
 		script.type = stamp.name;
 		script.name = stamp.name;
 		script.id = stamp.index;
@@ -340,7 +339,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		// The box position is the template offset plus the stamp position, minus the flip offsets,
 		// and the whole x is mirrored by scalex. The parent cover is also scaled by scalex in x.
 		box.transform.position = new Vector3((((stamp.posx+poolbox.transform.position.x) - xoffset- adds) * stamp.scalex),stamp.posy+poolbox.transform.position.y,0);
-		cover.transform.localScale = new Vector3( (float)stamp.scalex,1f,1f);
+		cover.transform.localScale = new Vector3( stamp.scalex,1f,1f);
 		box.transform.rotation = poolbox.transform.rotation;			
 		box.size = poolbox.size;
 		script.scalex = stamp.scalex;
@@ -449,7 +448,6 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			bid = 309;
 			break;
 		}
-		int i = 0;
 		bgid = bid;
 		bgcolor = bgcode;
 		buildtilemap();
@@ -463,7 +461,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		// 600 hidden explosion sprites make up the fx pool, and maxpool must match that count for
 		// the wraparound in dustsetter.
 		for(i = 0; i < 600; i++){
-			sc3obj = (GameObject)Instantiate (sc3fab);			
+			sc3obj = Instantiate (sc3fab);			
 			sc3obj.GetComponent<tk2dClippedSprite>().SetSprite(spriteCollection3, "4x4explosion1" );		
 			sc3obj.transform.parent = spritebatchers.transform;	
 			sc3obj.GetComponent<MeshRenderer>().enabled = false;
@@ -505,8 +503,6 @@ public partial class ScriptPlayfield : MonoBehaviour {
 	}		
 	
 	public void objtoruin(Vector3 pos, int id, string colid, int scalex, int xblox){
-		bool inverse = false;
-		bool diamondshape = false;
 		bool buildingtype = true;
 		if(pos.x < 0){
 			pos.x *= -1;
@@ -572,7 +568,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 		Vector3 start = new Vector3(obj.transform.position.x,obj.transform.position.y,script.pz);			
 		List<Vector3> vectors = new List<Vector3>();
 		int i = 0;
-		int addth = 0;
+		int swap = 0;
 		int xbl = script.xblox;
 		int ybl = script.yblox;
 		bool flipe = false;
@@ -633,9 +629,9 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			break;
 		}
 		if(flipe){
-			addth = xbl;
+			swap = xbl;
 			xbl = ybl;
-			ybl = addth;
+			ybl = swap;
 		}
 		if(!grounded){
 			start.y -= xbl*8;		
@@ -700,16 +696,16 @@ public partial class ScriptPlayfield : MonoBehaviour {
 			if(currentfx >= maxpool){
 				currentfx = 0;
 			}
-			int sid = fxpool[currentfx].passover;
+			int passover = fxpool[currentfx].passover;
 			// This loop ends only when it reaches a slot whose passover is below zero. If every
 			// slot has passover >= 0, it keeps lowering them until one drops below zero.
-			while(sid >= 0){
+			while(passover >= 0){
 				fxpool[currentfx].passover --;
 				currentfx ++;
 				if(currentfx >= maxpool){
 					currentfx = 0;
 				}
-				sid = fxpool[currentfx].passover;
+				passover = fxpool[currentfx].passover;
 			}
 			fxpool[currentfx].obj.GetComponent<tk2dClippedSprite>().SetSprite("1x1_dust0");								
 			fxpool[currentfx].frame = 0;	
