@@ -323,7 +323,6 @@ public partial class ScriptPlayfield : MonoBehaviour
 
         Vector2 center = new Vector2(640, 360);
         Vector2 dest = new Vector2(1118, 690);
-        string color = "red";
 
         switch (rand)
         {
@@ -362,27 +361,21 @@ public partial class ScriptPlayfield : MonoBehaviour
         switch (UnityEngine.Random.Range(0, 6))
         {
             case 0:
-                color = "red";
                 txtpool[currentdollar].GetComponent<TextMesh>().color = Color.red;
                 break;
             case 1:
-                color = "green";
                 txtpool[currentdollar].GetComponent<TextMesh>().color = Color.green;
                 break;
             case 2:
-                color = "blue";
                 txtpool[currentdollar].GetComponent<TextMesh>().color = Color.blue;
                 break;
             case 3:
-                color = "cyan";
                 txtpool[currentdollar].GetComponent<TextMesh>().color = Color.cyan;
                 break;
             case 4:
-                color = "magenta";
                 txtpool[currentdollar].GetComponent<TextMesh>().color = Color.magenta;
                 break;
             case 5:
-                color = "yellow";
                 txtpool[currentdollar].GetComponent<TextMesh>().color = Color.yellow;
                 break;
         }
@@ -534,22 +527,22 @@ public partial class ScriptPlayfield : MonoBehaviour
         }
 
         // The meter is shown as a percent. For example, 750 / 15 = 50, and 1500 gives 100.
-        int num = Mathf.RoundToInt(specialmeter / 15);
+        int percent = Mathf.RoundToInt(specialmeter / 15);
 
 
         // The vertical bar fills to at most 74% of its height; for example, 750 gives 0.74 * 0.5 =
         // 0.37.
         float ratio = 0.74f * ((specialmeter / 15.0f) / 100);
 
-        specialbar.GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0, 0, num / 100.0f, 1);
+        specialbar.GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0, 0, percent / 100.0f, 1);
 
-        if (num < 50)
+        if (percent < 50)
         {
             smeterturn.GetComponent<MeshRenderer>().enabled = false;
         }
 
         // Ready state: the lightning, sprite cycling and highlight pulse advance once per call.
-        if (num >= 100)
+        if (percent >= 100)
         {
             speciallightning.GetComponent<MeshRenderer>().enabled = true;
             if (!specialready.activeSelf)

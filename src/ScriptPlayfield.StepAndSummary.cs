@@ -86,7 +86,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 						}
 						// The 0.001 offset keeps the camera just under the whole unit. It is
 						// applied the same way in the follow branch.
-						cam.transform.position = new Vector3((float)(newcampositionx-0.001f),(float)(newcampositiony-0.001f),-10);
+						cam.transform.position = new Vector3(newcampositionx-0.001f,newcampositiony-0.001f,-10);
 						
 							ball.GetComponent<ScriptBall>().activated = false;
 				}
@@ -126,7 +126,7 @@ public partial class ScriptPlayfield : MonoBehaviour {
 							newcampositionx = Mathf.RoundToInt(newcampositionx/4)*4;
 							newcampositiony = Mathf.RoundToInt(newcampositiony/4)*4;
 						}
-					cam.transform.position = new Vector3((float)(newcampositionx-0.001f),(float)(newcampositiony-0.001f),-10);
+					cam.transform.position = new Vector3(newcampositionx-0.001f,newcampositiony-0.001f,-10);
 				}else if(ball.GetComponent<Rigidbody2D>().velocity!=Vector2.zero){
 					ball.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 				}
@@ -287,9 +287,9 @@ public partial class ScriptPlayfield : MonoBehaviour {
 									// The radius grows by max/70 each step, so it reaches its cap
 									// in about 70 steps. For example, with 2 upgrades the cap is
 									// 90 and each step adds about 1.29.
-									if(cheetahspecial.GetComponent<CircleCollider2D>().radius<(70+((float)spabilityupgrades*10))){
-										cheetahspecial.GetComponent<CircleCollider2D>().radius+=((70+((float)spabilityupgrades*10))/70.0f);
-										float cssc = (((float)cheetahspecial.GetComponent<CircleCollider2D>().radius/1.0f)*0.016f);
+									if(cheetahspecial.GetComponent<CircleCollider2D>().radius<(70+(spabilityupgrades*10))){
+										cheetahspecial.GetComponent<CircleCollider2D>().radius+=((70+(spabilityupgrades*10))/70.0f);
+										float cssc = (cheetahspecial.GetComponent<CircleCollider2D>().radius*0.016f);
 										cheetahspecialsprite.transform.localScale = new Vector3(cssc,cssc,1f);
 									}else{
 										// Setting the timer to 1 makes the next step's decrement
@@ -452,21 +452,21 @@ public partial class ScriptPlayfield : MonoBehaviour {
 				droptargetreq = false;
 			}
 		}
-		string stri = string.Empty;
+		string failtxt = string.Empty;
 		if(medalnum==0){
-			if(mindestruction>destruction){stri+="below min destruction\n";}
-			if(targetreq!=string.Empty){stri+=targetreq+"\n";}
-			if(droptargetreq){stri+="hit all drop targets\n";}
+			if(mindestruction>destruction){failtxt+="below min destruction\n";}
+			if(targetreq!=string.Empty){failtxt+=targetreq+"\n";}
+			if(droptargetreq){failtxt+="hit all drop targets\n";}
 			if(bossstate==1){
 				// Assigned, not appended, so for a boss only this line shows.
-				stri="defeat the boss";
+				failtxt="defeat the boss";
 			}
 			victoryconditionholder.SetActive(true);
-			GameObject.Find("/hudholder/victoryconditionholder/maintxt").GetComponent<TextMesh>().text = stri;
-			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (0)").GetComponent<TextMesh>().text = stri;
-			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (1)").GetComponent<TextMesh>().text = stri;
-			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (2)").GetComponent<TextMesh>().text = stri;
-			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (3)").GetComponent<TextMesh>().text = stri;
+			GameObject.Find("/hudholder/victoryconditionholder/maintxt").GetComponent<TextMesh>().text = failtxt;
+			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (0)").GetComponent<TextMesh>().text = failtxt;
+			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (1)").GetComponent<TextMesh>().text = failtxt;
+			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (2)").GetComponent<TextMesh>().text = failtxt;
+			GameObject.Find("/hudholder/victoryconditionholder/shadowtxt (3)").GetComponent<TextMesh>().text = failtxt;
 			GameObject.Find("/hudholder/victoryconditionholder/maintxt").GetComponent<TextMesh>().color = Color.red;
 		}
 		if(ScriptInit.stage>0){ScriptInit.money = dollars;ScriptInit.specialmeter = specialmeter;}
