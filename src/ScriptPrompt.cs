@@ -50,19 +50,19 @@ public class ScriptPrompt : MonoBehaviour
 
     public void settxt(string intext) 
     {
-        string tempstr = ""; 
+        string keyname = ""; 
         // IndexOf > 0 skips a match at index 0, so text that starts with "X" key is left as it is.
         if (intext.IndexOf("\"X\" key") > 0) 
         {
             // Shows the player's bound key instead of a fixed letter, e.g. LeftControl becomes
             // "lctrl" key.
-            tempstr = keystringadjust(ScriptInit.buttonflipper+""); 
+            keyname = keystringadjust(ScriptInit.buttonflipper+""); 
 
-            if (tempstr.Length == 1) 
+            if (keyname.Length == 1) 
             {
-                intext = intext.Replace("\"X\" key", "\"" + tempstr.ToString() + "\" key"); 
+                intext = intext.Replace("\"X\" key", "\"" + keyname + "\" key"); 
             }
-            else if (tempstr == "spacebar")
+            else if (keyname == "spacebar")
             {
                 intext = intext.Replace("\"X\" key", "spacebar"); 
             }
@@ -70,25 +70,25 @@ public class ScriptPrompt : MonoBehaviour
             {
                 // Names longer than one letter drop "the" and the word key, e.g. the "X" key
                 // becomes "lclick"; text lacking the word "the" is left as it is.
-                intext = intext.Replace("the \"X\" key", "\"" + tempstr.ToString() + "\""); 
+                intext = intext.Replace("the \"X\" key", "\"" + keyname + "\""); 
             }
         }
 
         if (intext.IndexOf("\"C\" key") > 0) 
         {
-            tempstr = keystringadjust(ScriptInit.buttonchange+""); 
+            keyname = keystringadjust(ScriptInit.buttonchange+""); 
 
-            if (tempstr.Length == 1) 
+            if (keyname.Length == 1) 
             {
-                intext = intext.Replace("\"C\" key", "\"" + tempstr.ToString() + "\" key"); 
+                intext = intext.Replace("\"C\" key", "\"" + keyname + "\" key"); 
             }
-            else if (tempstr == "spacebar")
+            else if (keyname == "spacebar")
             {
                 intext = intext.Replace("\"C\" key", "spacebar"); 
             }
             else 
             {
-                intext = intext.Replace("the \"C\" key", "\"" + tempstr.ToString() + "\""); 
+                intext = intext.Replace("the \"C\" key", "\"" + keyname + "\""); 
             }
         }
 
@@ -150,7 +150,7 @@ public class ScriptPrompt : MonoBehaviour
     /// </summary>
     public void setupunlock(string type, string item) 
     {
-        string pomptext = ""; 
+        string prompttext = ""; 
         if (type == "ball") 
         {
             helditembg.SetActive(false); 
@@ -159,27 +159,27 @@ public class ScriptPrompt : MonoBehaviour
             {
                 case "rhino":
                     helditemball.GetComponent<tk2dSprite>().SetSprite("rhinoball1");
-                    pomptext = "Congrats! You just unlocked the Rhinoball! \nIt may be a bit slower, but it's super strong and has a \npowerful pulse wave special ability!"; 
+                    prompttext = "Congrats! You just unlocked the Rhinoball! \nIt may be a bit slower, but it's super strong and has a \npowerful pulse wave special ability!"; 
                     break; 
                 case "dino":
                     helditemball.GetComponent<tk2dSprite>().SetSprite("dinoball4-1");
-                    pomptext = "Congrats! You just unlocked the Dinoball! \nStrength and speed all in one, plus it packs a ferocious \nfireball special ability attack!";
+                    prompttext = "Congrats! You just unlocked the Dinoball! \nStrength and speed all in one, plus it packs a ferocious \nfireball special ability attack!";
                     break;
                 
                 case "shark":
                     helditemball.GetComponent<tk2dSprite>().SetSprite("sharkball1");
-                    pomptext = "Congrats! You just unlocked the Sharkball! \nWater won't slow it down, and it sends out hungry \nsuper sharklings into the world as its special ability!";
+                    prompttext = "Congrats! You just unlocked the Sharkball! \nWater won't slow it down, and it sends out hungry \nsuper sharklings into the world as its special ability!";
                     break;
              
                 case "cheetah":
                     helditemball.GetComponent<tk2dSprite>().SetSprite("cheetah1");
-                    pomptext = "Congrats! You just unlocked the Cheetahball! It's the \nfastest of all the Godballs, but it's not too powerful. \nYou'll need to upgrade it between rounds! It also has a \nsuper slash attack special ability!";
+                    prompttext = "Congrats! You just unlocked the Cheetahball! It's the \nfastest of all the Godballs, but it's not too powerful. \nYou'll need to upgrade it between rounds! It also has a \nsuper slash attack special ability!";
                     break;
              
             }
         }
 
-        txt.text = pomptext; 
+        txt.text = prompttext; 
         unlockmode = type; 
         active = true; 
     }
