@@ -59,7 +59,7 @@ public class ScriptBall : MonoBehaviour {
 
 		// This is recomputed every physics step, so the boost from the speed powerup ends as soon
 		// as its counter reaches zero.
-		maxvelocity = playscript.maxspeed * 1f;															// Maxvelocity is MAXVELOCITY
+		maxvelocity = playscript.maxspeed;															// Maxvelocity is MAXVELOCITY
 
 		// The speed powerup counter is decremented here, once per FixedUpdate. A pickup value of
 		// 600 therefore lasts 600 physics steps.
@@ -840,7 +840,7 @@ public class ScriptBall : MonoBehaviour {
 						if (col.name.IndexOf ("1x1") >= 0) {						// This is a small object
 							playscript.fxtopoint (obj.gameObject, "explosion1", null);		// Special explosion
 						} else if (col.name.IndexOf("stadiumpark") >= 0){			// Stadium or park
-							playscript.fxtopoint (obj.gameObject, "explosion".ToString(), null);	// Average explosion
+							playscript.fxtopoint (obj.gameObject, "explosion", null);	// Average explosion
 						} else {													// Anything else
 							playscript.fxtopoint (obj.gameObject, "explosion2", null);		// Normal explosion
 						}

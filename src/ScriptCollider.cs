@@ -100,45 +100,45 @@ public class ScriptCollider : MonoBehaviour {
 			reboundlevel = 2;
 			PolygonCollider2D pcol;
 			if (stype.IndexOf("topwedge") >= 0) {
-				pcol = (PolygonCollider2D)base.gameObject.AddComponent<PolygonCollider2D>();
+				pcol = gameObject.AddComponent<PolygonCollider2D>();
 				Vector2[] points = new Vector2[3];
 				points[0] = new Vector2(0,0);
 				points[1] = new Vector2(-61,52);
 				points[2] = new Vector2(61,52);
 				pcol.points = points;
-				base.transform.Translate(0,-30,0);
+				transform.Translate(0,-30,0);
 			}
 			else {
-				pcol = (PolygonCollider2D)base.gameObject.AddComponent<PolygonCollider2D>();
+				pcol = gameObject.AddComponent<PolygonCollider2D>();
 				Vector2[] points = new Vector2[3];
 				points[0] = new Vector2(0,76);
 				points[1] = new Vector2(-61,32);
 				points[2] = new Vector2(61,32);
 				pcol.points = points;
-				base.transform.Translate(0,-30,0);
+				transform.Translate(0,-30,0);
 			}
 			// The offset x follows scalex, so a mirrored wedge (scalex -1) shifts its collider the
 			// other way.
 			pcol.offset = new Vector2(21*scalex,-21);
-			base.transform.rotation = new Quaternion(0,0,0,0);
+			transform.rotation = new Quaternion(0,0,0,0);
 			// Destroy takes effect at the end of the frame. For the rest of this call, the box
 			// collider and the new polygon exist together.
-			Destroy(base.gameObject.GetComponent<BoxCollider2D>());
+			Destroy(gameObject.GetComponent<BoxCollider2D>());
 		}
 		else if (stype.IndexOf("triangle") >= 0) {
 			invincible = true;
 			reboundlevel = 2;
-			PolygonCollider2D pcol = (PolygonCollider2D)base.gameObject.AddComponent<PolygonCollider2D>();
+			PolygonCollider2D pcol = gameObject.AddComponent<PolygonCollider2D>();
 			Vector2[] points = new Vector2[3];
 			points[0] = new Vector2(0,0);
 			points[1] = new Vector2(0,75);
 			points[2] = new Vector2(57,38);
 			pcol.points = points;
-			base.transform.Translate(0,-30,0);
+			transform.Translate(0,-30,0);
 			pcol.offset = new Vector2(21*scalex,-21);
-			base.transform.rotation = new Quaternion(0,0,0,0);
+			transform.rotation = new Quaternion(0,0,0,0);
 
-			Destroy(base.gameObject.GetComponent<BoxCollider2D>());
+			Destroy(gameObject.GetComponent<BoxCollider2D>());
 		}
 		else if (stype.IndexOf("droptarget") >= 0) {
 			animated = true;
@@ -156,14 +156,14 @@ public class ScriptCollider : MonoBehaviour {
 			animated = true;
 			objectid = -1;
 			playscript.totalobjects--;
-			rb2d = base.gameObject.AddComponent<Rigidbody2D>();
+			rb2d = gameObject.AddComponent<Rigidbody2D>();
 			rb2d.isKinematic = true;
 			rb2d.gravityScale = 0;
 			if (stype.IndexOf("12x16_flipper2-")>=0) {
-				((BoxCollider2D)base.transform.GetComponent<BoxCollider2D>()).offset = new Vector2(0,25);
+				transform.GetComponent<BoxCollider2D>().offset = new Vector2(0,25);
 			}
 			else {
-				((BoxCollider2D)base.transform.GetComponent<BoxCollider2D>()).offset = new Vector2(40,-10);
+				transform.GetComponent<BoxCollider2D>().offset = new Vector2(40,-10);
 			}
 		}
 		else if (stype.IndexOf("border") >= 0) {
@@ -633,7 +633,7 @@ public class ScriptCollider : MonoBehaviour {
 		if (type.IndexOf("moneybag") >= 0 || type.IndexOf("cashpile") >= 0 || type.IndexOf("coinpile") >= 0) {
 			return;	
 		}
-		playscript.adddollars(dvalue,new Vector2(base.transform.position.x,base.transform.position.y));
+		playscript.adddollars(dvalue,new Vector2(transform.position.x,transform.position.y));
 		// The score is the block area, for example 6x8 gives 48. The dollars are the capped dvalue
 		// from setstats.
 		playscript.addscore(xblox*yblox);
@@ -666,7 +666,7 @@ public class ScriptCollider : MonoBehaviour {
 				explode = true;
 			}
 			else {
-				playscript.dustsetter(base.gameObject);
+				playscript.dustsetter(gameObject);
 				collapse = true;
 			}
 			break;
@@ -689,14 +689,14 @@ public class ScriptCollider : MonoBehaviour {
 			countdestruction();
 			destroyed = true;
 			GetComponent<BoxCollider2D>().enabled = false;
-			if (base.name.IndexOf("1x1") >= 0) {
-				playscript.fxtopoint(base.gameObject, "explosion1", null);
+			if (name.IndexOf("1x1") >= 0) {
+				playscript.fxtopoint(gameObject, "explosion1", null);
 			}
-			else if (base.name.IndexOf("stadiumpark") >= 0) {
-				playscript.fxtopoint(base.gameObject, "explosion", null);
+			else if (name.IndexOf("stadiumpark") >= 0) {
+				playscript.fxtopoint(gameObject, "explosion", null);
 			}
 			else {
-				playscript.fxtopoint(base.gameObject, "explosion2", null);
+				playscript.fxtopoint(gameObject, "explosion2", null);
 			}
 			if (UnityEngine.Random.Range(0,4) == 1) {
 				if (UnityEngine.Random.Range(0,2) == 1) {
@@ -714,7 +714,7 @@ public class ScriptCollider : MonoBehaviour {
 				playscript.objpool[id].obj.gameObject.SetActive(false);
 			}
 			playscript.addscore (1);
-			playscript.adddollars(1,new Vector2(base.transform.position.x,base.transform.position.y));
+			playscript.adddollars(1,new Vector2(transform.position.x,transform.position.y));
 		}
 	}
 	public void animate() {
@@ -837,7 +837,7 @@ public class ScriptCollider : MonoBehaviour {
 				if(count >= 2) {
 					frame++;
 					count = -1;
-					playscript.objpool[id].obj.GetComponent<tk2dClippedSprite>().SetSprite(string.Empty + animate_name + frame);
+					playscript.objpool[id].obj.GetComponent<tk2dClippedSprite>().SetSprite(animate_name + frame);
 				}
 			break;
 			case 7:

@@ -298,7 +298,7 @@ public class ScriptFluff : MonoBehaviour
 						transform.GetComponent<tk2dSprite>().SetSprite("ballthing" + frame);
 						break;
 				case "dollar":
-						transform.localPosition = new Vector3(transform.localPosition.x + dest.x/1, transform.localPosition.y + dest.y/1, 0);
+						transform.localPosition = new Vector3(transform.localPosition.x + dest.x, transform.localPosition.y + dest.y, 0);
 						// Moves by dest each step and pays num into the display total once it
 						// enters the box x 1088..1128, y 680..720. Too large a step can jump over
 						// the box.
