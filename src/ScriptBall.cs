@@ -142,19 +142,18 @@ public class ScriptBall : MonoBehaviour {
 		// This is a per-axis clamp to maxvelocity and, unlike the ultramax clamp, it can change
 		// the direction. Example: maxspeed 600 with the speed powerup gives a limit of 900, so
 		// (1000, 200) becomes (900, 200).
-		float saveout = maxvelocity;																	// Last velocity
 
-		if (velocity.x > saveout) {																		// Ball velocity x is too high
-			velocity.x = saveout;																		// Set to velocity max
+		if (velocity.x > maxvelocity) {																		// Ball velocity x is too high
+			velocity.x = maxvelocity;																		// Set to velocity max
 		}
-		if (velocity.x < saveout * -1) {																// Ball velocity x is too low
-			velocity.x = saveout * -1;																	// Set to velocity max reverse
+		if (velocity.x < maxvelocity * -1) {																// Ball velocity x is too low
+			velocity.x = maxvelocity * -1;																	// Set to velocity max reverse
 		}
-		if (velocity.y > saveout) {																		// Ball velocity y is too high
-			velocity.y = saveout;																		// Set to velocity max
+		if (velocity.y > maxvelocity) {																		// Ball velocity y is too high
+			velocity.y = maxvelocity;																		// Set to velocity max
 		}
-		if (velocity.y < saveout * -1) {																// Ball velocity y is too low
-			velocity.y = saveout * -1;																	// Set to velocity max reverse
+		if (velocity.y < maxvelocity * -1) {																// Ball velocity y is too low
+			velocity.y = maxvelocity * -1;																	// Set to velocity max reverse
 		}
 
 		if (velocity.x > maxvelocity || velocity.x < maxvelocity * -1 || velocity.y > maxvelocity || velocity.y < maxvelocity * -1) {
@@ -764,7 +763,6 @@ public class ScriptBall : MonoBehaviour {
 	/// the direction. Example: (-50, 20) with 300 gives (-300, 120).
 	/// </summary>
 	private void ballboost(int boosty){
-		int fixboost = boosty;												// Fix the boost				
 
 		Rigidbody2D rb = transform.GetComponent<Rigidbody2D> ();			// Ball rigidbody2D
 		float changex = Mathf.Abs (rb.velocity.x);							// Initial Velocity X
@@ -788,18 +786,18 @@ public class ScriptBall : MonoBehaviour {
 		float xratio = changex / changey;									// X velocity to Y velocity
 		float yratio = changey / changex;									// Y velocity to X velocity
 		if (changex > changey) {											// Predominantly rising/falling action
-			if (changey < yratio * fixboost) {								// To the x... Y is low
-				changey = yratio * fixboost;								// ...avoid that	
+			if (changey < yratio * boosty) {								// To the x... Y is low
+				changey = yratio * boosty;								// ...avoid that	
 			}
-			if (changex < fixboost) {										// To the y.... X is low
-				changex = fixboost;											// ...avoid that										
+			if (changex < boosty) {										// To the y.... X is low
+				changex = boosty;											// ...avoid that										
 			}
 		} else {															// Predominantly right/left action
-			if (changex < xratio * fixboost) {								// To the y... X is low
-				changex = xratio * fixboost;								// ...avoid that
+			if (changex < xratio * boosty) {								// To the y... X is low
+				changex = xratio * boosty;								// ...avoid that
 			}
-			if (changey < fixboost) {										// To the x.... Y is low
-				changey = fixboost;											// ...avoid that
+			if (changey < boosty) {										// To the x.... Y is low
+				changey = boosty;											// ...avoid that
 			}
 		}
 		rb.velocity = new Vector2 (changex * vx, changey * vy);				// Set ball velocity
