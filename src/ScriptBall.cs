@@ -70,11 +70,11 @@ public class ScriptBall : MonoBehaviour {
 
 		velocity = transform.GetComponent<Rigidbody2D> ().velocity;										// Ball velocity is BV
 
-		float velx;																						// Absolute Ball velocity x
+		float minorratio;																						// Smaller axis speed over the larger
 		float velxpos = 1;																				// X is positive
 		float velypos = 1;																				// Y is positive
 
-		velx = 0;																						// Reset absolute Ball velocity x
+		minorratio = 0;																						// Reset the ratio
 
 		if (velocity.x < 0) {																			// X is negative
 			velxpos = -1;																				// X is negative
@@ -87,9 +87,9 @@ public class ScriptBall : MonoBehaviour {
 		// Example: (1500, -750) becomes (1089, -544.5).
 		if (Mathf.Abs(velocity.x) > Mathf.Abs(velocity.y)){												// The ball's movement path is predominantly left/right
 			if (Mathf.Abs(velocity.x) > ultramax){														// The ball's movement is impossibly fast horizontally
-				velx = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);									// Velocity x
+				minorratio = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);									// Smaller axis over larger
 				velocity.x = ultramax * velxpos;														// Set velocity x at a happy place
-				velocity.y = ultramax * velx * velypos;													// Set velocity y at a happy place
+				velocity.y = ultramax * minorratio * velypos;													// Set velocity y at a happy place
 				slowcooldown = 300;																		// Protect the ball from ultramax for a while		
 			}
 		}
@@ -97,9 +97,9 @@ public class ScriptBall : MonoBehaviour {
 		// ultramax > |y|, so it is not clamped twice.
 		if (Mathf.Abs(velocity.x) <= Mathf.Abs(velocity.y)){											// The ball's movement path is predominantly up/down
 			if (Mathf.Abs(velocity.y) > ultramax){														// The ball's movement is impossibly fast vertically
-				velx = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);									// Velocity x
+				minorratio = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);									// Smaller axis over larger
 				velocity.y = ultramax * velypos;														// Set velocity y at a happy place
-				velocity.x = ultramax * velx * velxpos;													// Set velocity x at a happy place
+				velocity.x = ultramax * minorratio * velxpos;													// Set velocity x at a happy place
 				slowcooldown = 300;																		// Protect the ball from ultramax for a while		
 			}
 		}
@@ -386,11 +386,11 @@ public class ScriptBall : MonoBehaviour {
 
 		velocity = transform.GetComponent<Rigidbody2D> ().velocity;						// Ball velocity is BV
 
-		float velx;																		// Absolute Ball velocity x
+		float minorratio;																		// Smaller axis speed over the larger
 		float velxpos = 1;																// X is positive
 		float velypos = 1;																// Y is positive
 
-		velx = 0;																		// Reset absolute Ball velocity x
+		minorratio = 0;																		// Reset the ratio
 
 		if (velocity.x < 0) {															// X is negative
 			velxpos = -1;																// X is negative
@@ -401,17 +401,17 @@ public class ScriptBall : MonoBehaviour {
 
 		if (Mathf.Abs(velocity.x) > Mathf.Abs(velocity.y)){								// The ball's movement path is predominantly left/right
 			if (Mathf.Abs(velocity.x) > ultramax){										// The ball's movement is impossibly fast horizontally
-				velx = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);					// Velocity x
+				minorratio = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);					// Smaller axis over larger
 				velocity.x = ultramax * velxpos;										// Set velocity x at a happy place
-				velocity.y = ultramax * velx * velypos;									// Set velocity y at a happy place
+				velocity.y = ultramax * minorratio * velypos;									// Set velocity y at a happy place
 				slowcooldown = 300;														// Protect the ball from ultramax for a while		
 			}
 		}
 		if (Mathf.Abs(velocity.x) <= Mathf.Abs(velocity.y)){							// The ball's movement path is predominantly up/down
 			if (Mathf.Abs(velocity.y) > ultramax){										// The ball's movement is impossibly fast vertically
-				velx = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);					// Velocity x
+				minorratio = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);					// Smaller axis over larger
 				velocity.y = ultramax * velypos;										// Set velocity y at a happy place
-				velocity.x = ultramax * velx * velxpos;									// Set velocity x at a happy place
+				velocity.x = ultramax * minorratio * velxpos;									// Set velocity x at a happy place
 				slowcooldown = 300;														// Protect the ball from ultramax for a while		
 			}
 		}
@@ -1017,22 +1017,22 @@ public class ScriptBall : MonoBehaviour {
 
 				if (fluff.type == "serpentshot") {								// The serpent shot collided with the paddle
 					Vector2 velo = transform.GetComponent <Rigidbody2D>().velocity;			// Get velocity
-					Vector2 serpent = new Vector2(transform.position.x, transform.position.y);	// Pull positions
+					Vector2 ballpos = new Vector2(transform.position.x, transform.position.y);	// Pull positions
 					Vector2 boss = GameObject.Find("/ScriptHolder").GetComponent<ScriptBoss>().bosspos;	// Pull positions
 					initscript.playsound ("hit", false, false); 									// Play an impact sound
 		
 					// Each axis is flipped only if it points toward the boss, so the ball always
 					// leaves moving away from bosspos.
-					if (boss.x > serpent.x && velo.x > 0) {							// Ball is moving left
+					if (boss.x > ballpos.x && velo.x > 0) {							// Ball is moving left
 						velo.x *= -1;												// Ball is moving right
 					}
-					if (boss.x < serpent.x && velo.x < 0) {							// Ball is moving right
+					if (boss.x < ballpos.x && velo.x < 0) {							// Ball is moving right
 						velo.x *= -1;												// Ball is moving left
 					}
-					if (boss.y > serpent.y && velo.y > 0) {							// Ball is moving down
+					if (boss.y > ballpos.y && velo.y > 0) {							// Ball is moving down
 						velo.y *= -1;												// Ball is moving up
 					}
-					if (boss.y < serpent.y && velo.y < 0) {							// Ball is moving up
+					if (boss.y < ballpos.y && velo.y < 0) {							// Ball is moving up
 						velo.y *= -1;												// Ball is moving down
 					}
 					transform.GetComponent <Rigidbody2D>().velocity = velo;			// Set the velocity
@@ -1044,18 +1044,18 @@ public class ScriptBall : MonoBehaviour {
 				if (fluff.type == "lightning") {								// The serpent threw lightning
 
 					Vector2 velo = transform.GetComponent <Rigidbody2D>().velocity;			// Get velocity
-					Vector2 serpent = new Vector2(transform.position.x, transform.position.y);	// Pull positions
+					Vector2 ballpos = new Vector2(transform.position.x, transform.position.y);	// Pull positions
 					Vector2 boss = GameObject.Find("/ScriptHolder").GetComponent<ScriptBoss>().bosspos;	// Pull positions
-					if (boss.x > serpent.x && velo.x > 0) {							// Ball is moving left
+					if (boss.x > ballpos.x && velo.x > 0) {							// Ball is moving left
 						velo.x *= -1;												// Ball is moving right
 					}
-					if (boss.x < serpent.x && velo.x < 0) {							// Ball is moving right
+					if (boss.x < ballpos.x && velo.x < 0) {							// Ball is moving right
 						velo.x *= -1;												// Ball is moving left
 					}
-					if (boss.y > serpent.y && velo.y > 0) {							// Ball is moving down
+					if (boss.y > ballpos.y && velo.y > 0) {							// Ball is moving down
 						velo.y *= -1;												// Ball is moving up
 					}
-					if (boss.y < serpent.y && velo.y < 0) {							// Ball is moving up
+					if (boss.y < ballpos.y && velo.y < 0) {							// Ball is moving up
 						velo.y *= -1;												// Ball is moving down
 					}
 					// Lightning is disabled after one deflection so it cannot flip the ball back
