@@ -407,10 +407,10 @@ public class ScriptFluff : MonoBehaviour
 				if(!active) return;
 				if(superimmune > 0) return;
 				ScriptBall ballscript = obj.transform.GetComponent<ScriptBall>();
-				ScriptFluff cscript = obj.transform.GetComponent<ScriptFluff>();
-				ScriptCollider iscript = obj.transform.GetComponent<ScriptCollider>();
+				ScriptFluff fluffscript = obj.transform.GetComponent<ScriptFluff>();
+				ScriptCollider colscript = obj.transform.GetComponent<ScriptCollider>();
 				// Contact with another pooled effect is ignored.
-				if(cscript != null) return;
+				if(fluffscript != null) return;
 				if(ballscript != null )
 				{
 						// A live or shadow ball squashes the person; the splat is skipped in
@@ -425,13 +425,13 @@ public class ScriptFluff : MonoBehaviour
 				}
 				// IndexOf must be above zero, so the type text needs something before "flipper". A
 				// hit counts only while the flipper frame is 1..5.
-				if(iscript != null && iscript.type.IndexOf("flipper") > 0 &&
-				   iscript.frame != 0 && iscript.frame < 6)
+				if(colscript != null && colscript.type.IndexOf("flipper") > 0 &&
+				   colscript.frame != 0 && colscript.frame < 6)
 				{
 						Vector2 newvelocity = new Vector2(400,200);
-						if(iscript.type.IndexOf("flipper2")>0)
+						if(colscript.type.IndexOf("flipper2")>0)
 								newvelocity.y *= -1;
-						if(iscript.scalex > 0)
+						if(colscript.scalex > 0)
 								newvelocity.x *= -1;
 						if(water)
 						{

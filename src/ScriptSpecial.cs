@@ -169,11 +169,11 @@ public class ScriptSpecial : MonoBehaviour
             return; 
         }
 
-        ScriptCollider ss = obj.transform.GetComponent<ScriptCollider>();
-        if (ss == null)
+        ScriptCollider col = obj.transform.GetComponent<ScriptCollider>();
+        if (col == null)
         {
-            ScriptBorder ssb = obj.transform.GetComponent<ScriptBorder>();
-            if (ssb != null) 
+            ScriptBorder border = obj.transform.GetComponent<ScriptBorder>();
+            if (border != null) 
             {
                 if (type == "shark") 
                 {
@@ -196,41 +196,41 @@ public class ScriptSpecial : MonoBehaviour
             return;
         }
         
-        if (ss.invincible) 
+        if (col.invincible) 
         {
             return; 
         }
 
         // Trigger objects are destroyed outright, except money piles; objectid -1 marks objects
         // specials skip.
-        if (ss.GetComponent<BoxCollider2D>().isTrigger && ss.objectid > -1)
+        if (col.GetComponent<BoxCollider2D>().isTrigger && col.objectid > -1)
         {
-            if (ss.name.IndexOf("coinpile") >= 0 || ss.name.IndexOf("cashpile") >= 0 || ss.name.IndexOf("money") >= 0)
+            if (col.name.IndexOf("coinpile") >= 0 || col.name.IndexOf("cashpile") >= 0 || col.name.IndexOf("money") >= 0)
             {
                 // piles of money are left untouched by specials
             }
             else 
             {
-                ss.hp = 0;
-                ss.triggerdestroy();
+                col.hp = 0;
+                col.triggerdestroy();
             }
         }
-        else if (!ss.invincible && ss.objectid > -1)
+        else if (!col.invincible && col.objectid > -1)
         {
             if (type == "shark")
             {
                 GameObject.Find("/Main").GetComponent<ScriptInit>().playsound("sfx_sharkball-special-chomping", true, false);
 
                 // Sharks deal power per contact and shake survivors instead of destroying them.
-                ss.hp -= power; 
-                if (ss.hp <= 0) 
+                col.hp -= power; 
+                if (col.hp <= 0) 
                 {
-                    ss.enterdestroy(""); 
+                    col.enterdestroy(""); 
                 }
                 else 
                 {
-                    ss.cframe = 0;
-                    ss.shake = true; 
+                    col.cframe = 0;
+                    col.shake = true; 
                 }
             }
             else 
@@ -245,10 +245,10 @@ public class ScriptSpecial : MonoBehaviour
                 if (type == "cheetah") 
                 {
                     // Turns off the collider so the cheetah goes on through.
-                    ss.transform.GetComponent<BoxCollider2D>().enabled = false; 
+                    col.transform.GetComponent<BoxCollider2D>().enabled = false; 
                 }
 
-                ss.enterdestroy(type); 
+                col.enterdestroy(type); 
             }
         }
     }
