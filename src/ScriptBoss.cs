@@ -77,14 +77,6 @@ public class ScriptBoss : MonoBehaviour {
 	public int decollide;
 
 
-	// collection counters
-	static Dictionary<string, int> countersA;
-	static Dictionary<string, int> countersB;
-	static Dictionary<string, int> countersC;
-	static Dictionary<string, int> countersD;
-	static Dictionary<string, int> countersE;
-
-
 
 
 	void Start () {
