@@ -66,7 +66,7 @@ public class ScriptBoss : MonoBehaviour {
 	int subframe;
 	int tmr3;
 	int tmrdeath;
-	float tfloat;
+	float overlayalpha;
 	public bool unshadow;
 	public bool unthunder;
 
@@ -681,7 +681,7 @@ public class ScriptBoss : MonoBehaviour {
 					shadowbossbody.SetActive(true);
 					shadowbossbody.transform.localPosition = new Vector3(0, 0, -.002f);
 					shadowbossbody.GetComponent<tk2dClippedSprite>().SetSprite("yum cimil");
-					tfloat = 1.0f;
+					overlayalpha = 1.0f;
 					Debug.Log("materialize state");
 				}
 				break;
@@ -723,13 +723,13 @@ public class ScriptBoss : MonoBehaviour {
 			// MATERIALIZE
 			case "materialize":
 
-				tfloat -= .03f;
+				overlayalpha -= .03f;
 
 				// Materialize lasts about 33 ticks as alpha falls by .03, unless unshadow cuts it
 				// short.
-				if (tfloat <= .01f || unshadow){
+				if (overlayalpha <= .01f || unshadow){
 					if (ballscript.activated){
-						tfloat = 0;
+						overlayalpha = 0;
 						frame = 1;
 						subframe = 1;
 						tmr2 = 0;
@@ -744,12 +744,12 @@ public class ScriptBoss : MonoBehaviour {
 					else {
 						shadowbossball.SetActive(false);
 						state = "dematerialize";
-						tfloat = 0;
+						overlayalpha = 0;
 						decollide = 2;
 					}
 				}
 
-				shadowbossbodyoverlay.transform.GetComponent<tk2dClippedSprite>().color = new Color(255, 255, 255, tfloat);
+				shadowbossbodyoverlay.transform.GetComponent<tk2dClippedSprite>().color = new Color(255, 255, 255, overlayalpha);
 				break;
 
 			// ATTACK
@@ -807,17 +807,17 @@ public class ScriptBoss : MonoBehaviour {
 				if (tmr2 >= 240 || unshadow){
 					shadowbossball.SetActive(false);
 					state = "dematerialize";
-					tfloat = 0;
+					overlayalpha = 0;
 				}
 				break;
 
 			//	DEMATERIALIZE
 			case "dematerialize":
 
-				tfloat += .01f;
+				overlayalpha += .01f;
 
-				if (tfloat >= .99f){
-					tfloat = 1;
+				if (overlayalpha >= .99f){
+					overlayalpha = 1;
 					frame = 1;
 					tmrmain = 0;
 
@@ -844,7 +844,7 @@ public class ScriptBoss : MonoBehaviour {
 
 				}
 				else {
-					shadowbossbodyoverlay.transform.GetComponent<tk2dClippedSprite>().color = new Color(255, 255, 255, tfloat);
+					shadowbossbodyoverlay.transform.GetComponent<tk2dClippedSprite>().color = new Color(255, 255, 255, overlayalpha);
 				}
 				break;
 
