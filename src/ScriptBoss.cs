@@ -1089,10 +1089,9 @@ public class ScriptBoss : MonoBehaviour {
 							serpentshots[Mathf.RoundToInt((frame - 2) / 4)].GetComponent<ScriptFluff>().activate();
 							serpentshots[Mathf.RoundToInt((frame - 2) / 4)].transform.position = new Vector3(serpentboss.transform.position.x + 48, serpentboss.transform.position.y + 26, serpentboss.transform.position.z - .001f);
 
-							Vector2 gameobjectapos = Vector2.zero;
-							Vector2 gameobjectbpos = new Vector2(serpentshots[Mathf.RoundToInt((frame - 2) / 4)].transform.position.x, serpentshots[Mathf.RoundToInt((frame - 2) / 4)].transform.position.y);
-							gameobjectapos = new Vector2(ballscript.transform.position.x, ballscript.transform.position.y);
-							serpentshots[Mathf.RoundToInt((frame - 2) / 4)].GetComponent<Rigidbody2D>().velocity = playscript.ratiotopoint(gameobjectapos, gameobjectbpos, 300);
+							Vector2 shotpos = new Vector2(serpentshots[Mathf.RoundToInt((frame - 2) / 4)].transform.position.x, serpentshots[Mathf.RoundToInt((frame - 2) / 4)].transform.position.y);
+							Vector2 ballpos = new Vector2(ballscript.transform.position.x, ballscript.transform.position.y);
+							serpentshots[Mathf.RoundToInt((frame - 2) / 4)].GetComponent<Rigidbody2D>().velocity = playscript.ratiotopoint(ballpos, shotpos, 300);
 
 							serpentbossbody.GetComponent<tk2dClippedSprite>().SetSprite("disasters_mayangodshoot2_8x8");
 
