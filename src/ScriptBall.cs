@@ -59,7 +59,7 @@ public class ScriptBall : MonoBehaviour {
 
 		// This is recomputed every physics step, so the boost from the speed powerup ends as soon
 		// as its counter reaches zero.
-		maxvelocity = playscript.maxspeed * 1f;															// Maxvelocity is MAXVELOCITY
+		maxvelocity = playscript.maxspeed;															// Maxvelocity is MAXVELOCITY
 
 		// The speed powerup counter is decremented here, once per FixedUpdate. A pickup value of
 		// 600 therefore lasts 600 physics steps.
@@ -70,11 +70,11 @@ public class ScriptBall : MonoBehaviour {
 
 		velocity = transform.GetComponent<Rigidbody2D> ().velocity;										// Ball velocity is BV
 
-		float velx;																						// Absolute Ball velocity x
+		float minorratio;																						// Smaller axis speed over the larger
 		float velxpos = 1;																				// X is positive
 		float velypos = 1;																				// Y is positive
 
-		velx = 0;																						// Reset absolute Ball velocity x
+		minorratio = 0;																						// Reset the ratio
 
 		if (velocity.x < 0) {																			// X is negative
 			velxpos = -1;																				// X is negative
@@ -87,9 +87,9 @@ public class ScriptBall : MonoBehaviour {
 		// Example: (1500, -750) becomes (1089, -544.5).
 		if (Mathf.Abs(velocity.x) > Mathf.Abs(velocity.y)){												// The ball's movement path is predominantly left/right
 			if (Mathf.Abs(velocity.x) > ultramax){														// The ball's movement is impossibly fast horizontally
-				velx = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);									// Velocity x
+				minorratio = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);									// Smaller axis over larger
 				velocity.x = ultramax * velxpos;														// Set velocity x at a happy place
-				velocity.y = ultramax * velx * velypos;													// Set velocity y at a happy place
+				velocity.y = ultramax * minorratio * velypos;													// Set velocity y at a happy place
 				slowcooldown = 300;																		// Protect the ball from ultramax for a while		
 			}
 		}
@@ -97,9 +97,9 @@ public class ScriptBall : MonoBehaviour {
 		// ultramax > |y|, so it is not clamped twice.
 		if (Mathf.Abs(velocity.x) <= Mathf.Abs(velocity.y)){											// The ball's movement path is predominantly up/down
 			if (Mathf.Abs(velocity.y) > ultramax){														// The ball's movement is impossibly fast vertically
-				velx = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);									// Velocity x
+				minorratio = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);									// Smaller axis over larger
 				velocity.y = ultramax * velypos;														// Set velocity y at a happy place
-				velocity.x = ultramax * velx * velxpos;													// Set velocity x at a happy place
+				velocity.x = ultramax * minorratio * velxpos;													// Set velocity x at a happy place
 				slowcooldown = 300;																		// Protect the ball from ultramax for a while		
 			}
 		}
@@ -142,19 +142,18 @@ public class ScriptBall : MonoBehaviour {
 		// This is a per-axis clamp to maxvelocity and, unlike the ultramax clamp, it can change
 		// the direction. Example: maxspeed 600 with the speed powerup gives a limit of 900, so
 		// (1000, 200) becomes (900, 200).
-		float saveout = maxvelocity;																	// Last velocity
 
-		if (velocity.x > saveout) {																		// Ball velocity x is too high
-			velocity.x = saveout;																		// Set to velocity max
+		if (velocity.x > maxvelocity) {																		// Ball velocity x is too high
+			velocity.x = maxvelocity;																		// Set to velocity max
 		}
-		if (velocity.x < saveout * -1) {																// Ball velocity x is too low
-			velocity.x = saveout * -1;																	// Set to velocity max reverse
+		if (velocity.x < maxvelocity * -1) {																// Ball velocity x is too low
+			velocity.x = maxvelocity * -1;																	// Set to velocity max reverse
 		}
-		if (velocity.y > saveout) {																		// Ball velocity y is too high
-			velocity.y = saveout;																		// Set to velocity max
+		if (velocity.y > maxvelocity) {																		// Ball velocity y is too high
+			velocity.y = maxvelocity;																		// Set to velocity max
 		}
-		if (velocity.y < saveout * -1) {																// Ball velocity y is too low
-			velocity.y = saveout * -1;																	// Set to velocity max reverse
+		if (velocity.y < maxvelocity * -1) {																// Ball velocity y is too low
+			velocity.y = maxvelocity * -1;																	// Set to velocity max reverse
 		}
 
 		if (velocity.x > maxvelocity || velocity.x < maxvelocity * -1 || velocity.y > maxvelocity || velocity.y < maxvelocity * -1) {
@@ -387,11 +386,11 @@ public class ScriptBall : MonoBehaviour {
 
 		velocity = transform.GetComponent<Rigidbody2D> ().velocity;						// Ball velocity is BV
 
-		float velx;																		// Absolute Ball velocity x
+		float minorratio;																		// Smaller axis speed over the larger
 		float velxpos = 1;																// X is positive
 		float velypos = 1;																// Y is positive
 
-		velx = 0;																		// Reset absolute Ball velocity x
+		minorratio = 0;																		// Reset the ratio
 
 		if (velocity.x < 0) {															// X is negative
 			velxpos = -1;																// X is negative
@@ -402,17 +401,17 @@ public class ScriptBall : MonoBehaviour {
 
 		if (Mathf.Abs(velocity.x) > Mathf.Abs(velocity.y)){								// The ball's movement path is predominantly left/right
 			if (Mathf.Abs(velocity.x) > ultramax){										// The ball's movement is impossibly fast horizontally
-				velx = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);					// Velocity x
+				minorratio = Mathf.Abs(velocity.y) / Mathf.Abs(velocity.x);					// Smaller axis over larger
 				velocity.x = ultramax * velxpos;										// Set velocity x at a happy place
-				velocity.y = ultramax * velx * velypos;									// Set velocity y at a happy place
+				velocity.y = ultramax * minorratio * velypos;									// Set velocity y at a happy place
 				slowcooldown = 300;														// Protect the ball from ultramax for a while		
 			}
 		}
 		if (Mathf.Abs(velocity.x) <= Mathf.Abs(velocity.y)){							// The ball's movement path is predominantly up/down
 			if (Mathf.Abs(velocity.y) > ultramax){										// The ball's movement is impossibly fast vertically
-				velx = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);					// Velocity x
+				minorratio = Mathf.Abs(velocity.x) / Mathf.Abs(velocity.y);					// Smaller axis over larger
 				velocity.y = ultramax * velypos;										// Set velocity y at a happy place
-				velocity.x = ultramax * velx * velxpos;									// Set velocity x at a happy place
+				velocity.x = ultramax * minorratio * velxpos;									// Set velocity x at a happy place
 				slowcooldown = 300;														// Protect the ball from ultramax for a while		
 			}
 		}
@@ -764,7 +763,6 @@ public class ScriptBall : MonoBehaviour {
 	/// the direction. Example: (-50, 20) with 300 gives (-300, 120).
 	/// </summary>
 	private void ballboost(int boosty){
-		int fixboost = boosty;												// Fix the boost				
 
 		Rigidbody2D rb = transform.GetComponent<Rigidbody2D> ();			// Ball rigidbody2D
 		float changex = Mathf.Abs (rb.velocity.x);							// Initial Velocity X
@@ -788,18 +786,18 @@ public class ScriptBall : MonoBehaviour {
 		float xratio = changex / changey;									// X velocity to Y velocity
 		float yratio = changey / changex;									// Y velocity to X velocity
 		if (changex > changey) {											// Predominantly rising/falling action
-			if (changey < yratio * fixboost) {								// To the x... Y is low
-				changey = yratio * fixboost;								// ...avoid that	
+			if (changey < yratio * boosty) {								// To the x... Y is low
+				changey = yratio * boosty;								// ...avoid that	
 			}
-			if (changex < fixboost) {										// To the y.... X is low
-				changex = fixboost;											// ...avoid that										
+			if (changex < boosty) {										// To the y.... X is low
+				changex = boosty;											// ...avoid that										
 			}
 		} else {															// Predominantly right/left action
-			if (changex < xratio * fixboost) {								// To the y... X is low
-				changex = xratio * fixboost;								// ...avoid that
+			if (changex < xratio * boosty) {								// To the y... X is low
+				changex = xratio * boosty;								// ...avoid that
 			}
-			if (changey < fixboost) {										// To the x.... Y is low
-				changey = fixboost;											// ...avoid that
+			if (changey < boosty) {										// To the x.... Y is low
+				changey = boosty;											// ...avoid that
 			}
 		}
 		rb.velocity = new Vector2 (changex * vx, changey * vy);				// Set ball velocity
@@ -840,7 +838,7 @@ public class ScriptBall : MonoBehaviour {
 						if (col.name.IndexOf ("1x1") >= 0) {						// This is a small object
 							playscript.fxtopoint (obj.gameObject, "explosion1", null);		// Special explosion
 						} else if (col.name.IndexOf("stadiumpark") >= 0){			// Stadium or park
-							playscript.fxtopoint (obj.gameObject, "explosion".ToString(), null);	// Average explosion
+							playscript.fxtopoint (obj.gameObject, "explosion", null);	// Average explosion
 						} else {													// Anything else
 							playscript.fxtopoint (obj.gameObject, "explosion2", null);		// Normal explosion
 						}
@@ -1019,22 +1017,22 @@ public class ScriptBall : MonoBehaviour {
 
 				if (fluff.type == "serpentshot") {								// The serpent shot collided with the paddle
 					Vector2 velo = transform.GetComponent <Rigidbody2D>().velocity;			// Get velocity
-					Vector2 serpent = new Vector2(transform.position.x, transform.position.y);	// Pull positions
+					Vector2 ballpos = new Vector2(transform.position.x, transform.position.y);	// Pull positions
 					Vector2 boss = GameObject.Find("/ScriptHolder").GetComponent<ScriptBoss>().bosspos;	// Pull positions
 					initscript.playsound ("hit", false, false); 									// Play an impact sound
 		
 					// Each axis is flipped only if it points toward the boss, so the ball always
 					// leaves moving away from bosspos.
-					if (boss.x > serpent.x && velo.x > 0) {							// Ball is moving left
+					if (boss.x > ballpos.x && velo.x > 0) {							// Ball is moving left
 						velo.x *= -1;												// Ball is moving right
 					}
-					if (boss.x < serpent.x && velo.x < 0) {							// Ball is moving right
+					if (boss.x < ballpos.x && velo.x < 0) {							// Ball is moving right
 						velo.x *= -1;												// Ball is moving left
 					}
-					if (boss.y > serpent.y && velo.y > 0) {							// Ball is moving down
+					if (boss.y > ballpos.y && velo.y > 0) {							// Ball is moving down
 						velo.y *= -1;												// Ball is moving up
 					}
-					if (boss.y < serpent.y && velo.y < 0) {							// Ball is moving up
+					if (boss.y < ballpos.y && velo.y < 0) {							// Ball is moving up
 						velo.y *= -1;												// Ball is moving down
 					}
 					transform.GetComponent <Rigidbody2D>().velocity = velo;			// Set the velocity
@@ -1046,18 +1044,18 @@ public class ScriptBall : MonoBehaviour {
 				if (fluff.type == "lightning") {								// The serpent threw lightning
 
 					Vector2 velo = transform.GetComponent <Rigidbody2D>().velocity;			// Get velocity
-					Vector2 serpent = new Vector2(transform.position.x, transform.position.y);	// Pull positions
+					Vector2 ballpos = new Vector2(transform.position.x, transform.position.y);	// Pull positions
 					Vector2 boss = GameObject.Find("/ScriptHolder").GetComponent<ScriptBoss>().bosspos;	// Pull positions
-					if (boss.x > serpent.x && velo.x > 0) {							// Ball is moving left
+					if (boss.x > ballpos.x && velo.x > 0) {							// Ball is moving left
 						velo.x *= -1;												// Ball is moving right
 					}
-					if (boss.x < serpent.x && velo.x < 0) {							// Ball is moving right
+					if (boss.x < ballpos.x && velo.x < 0) {							// Ball is moving right
 						velo.x *= -1;												// Ball is moving left
 					}
-					if (boss.y > serpent.y && velo.y > 0) {							// Ball is moving down
+					if (boss.y > ballpos.y && velo.y > 0) {							// Ball is moving down
 						velo.y *= -1;												// Ball is moving up
 					}
-					if (boss.y < serpent.y && velo.y < 0) {							// Ball is moving up
+					if (boss.y < ballpos.y && velo.y < 0) {							// Ball is moving up
 						velo.y *= -1;												// Ball is moving down
 					}
 					// Lightning is disabled after one deflection so it cannot flip the ball back
