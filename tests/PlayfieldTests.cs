@@ -62,6 +62,17 @@ public static class Stages
         Game.Run("wait " + wait);
     }
 
+    /// <summary>What the game prints while the action runs.</summary>
+    public static string Log(Action run)
+    {
+        var log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        try { run(); }
+        finally { Console.SetOut(stdout); }
+        return log.ToString();
+    }
+
     public static ScriptPlayfield Pf => Game.Obj("/ScriptHolder").GetComponent<ScriptPlayfield>();
     public static Rigidbody2D Ball => Game.Obj("/ball").GetComponent<Rigidbody2D>();
     public static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
@@ -74,18 +85,14 @@ public class PlayfieldTests
     [Fact]
     public void StageFileLoadsTheFieldWithNameConditionsAndMusic()
     {
-        var log = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = Log(() =>
         {
             Stage(Field("2", 2008, 1000, 40, Start, Church, Tree), wait: 5);
             Assert.True(Active("/loadingscreen"));
             Game.Run("wait 110");
-        }
-        finally { Console.SetOut(stdout); }
+        });
         Assert.False(Active("/loadingscreen"));
-        Assert.Contains("tops:19 bottoms:18 fulls:2", log.ToString());
+        Assert.Contains("tops:19 bottoms:18 fulls:2", log);
         Assert.Equal("field", Game.Text("/hudholder/stagenameholder/maintxt"));
         Assert.Equal("- victory conditions -\nminimum destruction:\nshots available:", Game.Text("/hudholder/victoryconditionholder/maintxt"));
         Assert.Equal("         50%\n3", Game.Text("/hudholder/victoryconditionpercentholder/maintxt"));
@@ -186,16 +193,12 @@ public class PlayfieldTests
     [Fact]
     public void ASplatSettlesIntoABloodPoolThatFades()
     {
-        var log = new StringWriter();
-        TextWriter stdout = Console.Out;
-        Console.SetOut(log);
-        try
+        string log = Log(() =>
         {
             Stage(Field(Start, Church, "cashpile1_3x3,2008,1184,building3x301", Diner));
             Game.Run(Shoot + "wait 600");
-        }
-        finally { Console.SetOut(stdout); }
-        Assert.DoesNotContain("Exception", log.ToString());
+        });
+        Assert.DoesNotContain("Exception", log);
         var pools = Get<System.Collections.IList>(Pf, "fxpool").Cast<object>().Where(f => Get<string>(f, "type") == "splat")
             .Select(f => Get<tk2dClippedSprite>(f, "fxsprite")).ToList();
         Assert.NotEmpty(pools);
